@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class NoConnectionManager : MonoBehaviour
+{
+    AudioSource buttonSound;
+    // Start is called before the first frame update
+    void Start()
+    {
+        buttonSound = GetComponent<AudioSource>();
+        // Pausing at zero stops scaled time, so anything driven by deltaTime halts until
+        // ButtonClose.
+        Time.timeScale = 0;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+    public void ButtonClose()
+    {
+        buttonSound.Play();
+        // Playing a sound from the object being deactivated here is cut off immediately.
+        gameObject.SetActive(false);
+        Time.timeScale = 1;
+    }
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One-time gem purchase of double crystal drops. A stored 1 under "DoubleDropCrystal" means it is
+/// owned and the button stays hidden.
+/// </summary>
+public class UpgradeSkillDoubleDropCrystal : MonoBehaviour
+{
+    AudioSource buttonSound;
+    public float doubleDrop;
+
+    public GameObject Button;
+    public Text priceText;
+    public float price;
+
+    private float gem;
+
+    void Start()
+    {
+        buttonSound = GetComponent<AudioSource>();
+        if (PlayerPrefs.HasKey("DoubleDropCrystal"))
+        {
+            doubleDrop = PlayerPrefs.GetFloat("DoubleDropCrystal");
+        }
+        else
+        {
+            doubleDrop = 0f;
+            PlayerPrefs.SetFloat("DoubleDropCrystal", doubleDrop);
+        }
+        if (doubleDrop == 1f)
+        {
+            Button.SetActive(false);
+        }
+    }
+
+    void Update()
+    {
+       gem = PlayerPrefs.GetFloat("Gem");
+       priceText.text = "" + price;
+    }
+
+    public void ButtonUpgradeDoubleDropCrystal()
+    {
+        buttonSound.Play();
+        if (gem >= price)
+        {
+            // The deduction uses the gem value cached last frame and writes it straight back to
+            // "Gem".
+            gem -= price;
+            PlayerPrefs.SetFloat("Gem", gem);
+            PlayerPrefs.SetFloat("DoubleDropCrystal", 1f);
+            Button.SetActive(false);
+        }
+    }
+}
