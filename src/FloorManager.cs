@@ -36,6 +36,7 @@ public class FloorManager : MonoBehaviour
                         petOnFloor = true;
                         petInFloor = true;
                         transform.Find("Canvas").gameObject.SetActive(false);
+                        break;
                     }
                     else
                     {

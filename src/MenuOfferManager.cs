@@ -213,6 +213,7 @@ public class MenuOfferManager : MonoBehaviour
 			if (exclusivePetNumb > maxExclusivePetNumb) 
 			{
 				gameObject.SetActive(false);
+				EnableAllEnemy();
             }
 			else 
 			{

@@ -126,8 +126,8 @@ public class MenuRateUsManager : MonoBehaviour
         // resume.
         PlayerPrefs.SetInt("Battle", 1);
 
-        // timeScale is set straight from the stored DoubleSpeed value. A missing key reads 0,
-        // which freezes the game; a stored 2 runs it at double speed.
+        // timeScale is set straight from the stored DoubleSpeed value, which StartMenu sets to 1
+        // when missing; a stored 2 runs it at double speed.
         int speedGame = PlayerPrefs.GetInt("DoubleSpeed");
         Time.timeScale = speedGame;
 

@@ -167,7 +167,7 @@ public class PetControllerTotemEpic4 : MonoBehaviour
 
         if (target != null)
         {
-            target.GetComponent<PetBody>().percentageBuffAttackSpeed = percentageBuffBoostAttack;
+            target.GetComponent<PetBody>().percentageBuffBoostAttack = percentageBuffBoostAttack;
         }
 
         // Freezing stops the Spine animation by disabling its component; it resumes once

@@ -8,7 +8,7 @@ public class PetTurretController : MonoBehaviour
 	public string namePet;
 	public int classPet;
 	public int level = 1;
-	public int gradePet;
+	public float gradePet;
 	public string keyPetGrade;
 	public string skillPet;
 	public Text levelText;
@@ -64,12 +64,12 @@ public class PetTurretController : MonoBehaviour
 		// GetInt find a stored value.
 		if (PlayerPrefs.HasKey(keyPetGrade))
 		{
-			gradePet = PlayerPrefs.GetInt(keyPetGrade);
+			gradePet = PlayerPrefs.GetFloat(keyPetGrade);
 		}
 		else
 		{
 			gradePet = 1;
-			PlayerPrefs.SetInt(keyPetGrade, gradePet);
+			PlayerPrefs.SetFloat(keyPetGrade, gradePet);
 		}
 
 		if (PlayerPrefs.HasKey(keyPriceLevelUp))

@@ -62,9 +62,9 @@ public class RealtimeTimer : MonoBehaviour
 				PlayerPrefs.SetFloat("timer", timer);
 			}else if(exittimerbyseconds > 300){
 				// Leftover seconds after whole periods, e.g. 1000 - 900 = 100, carried into the
-				// running timer.
+				// saved timer.
 				float math = exittimerbyseconds - (StaminaOnExit*300f);
-				timer = timer + math;
+				timer = PlayerPrefs.GetFloat("timer") + math;
 			}
 
 			// A carried timer past 300 yields one more point and keeps the excess.
@@ -110,7 +110,7 @@ public class RealtimeTimer : MonoBehaviour
 			string Text = string.Empty;
 
 			Text += ((int)timerCountDown / 60).ToString("00") + " : ";
-			Text += (timerCountDown % 60).ToString("00") + " ";
+			Text += ((int)timerCountDown % 60).ToString("00") + " ";
 			TimerText.text = Text;
     	}
 		// Clamps any count above 29, including offline overshoot, to 30 and clears the countdown.

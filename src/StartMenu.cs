@@ -64,6 +64,10 @@ public class StartMenu : MonoBehaviour {
         {
             PlayerPrefs.SetInt("CheckPoinWorld1", 1);
         }
+        if (!PlayerPrefs.HasKey("DoubleSpeed"))
+        {
+            PlayerPrefs.SetInt("DoubleSpeed", 1);
+        }
 
         if (PlayerPrefs.HasKey("Scene"))
         {

@@ -59,9 +59,8 @@ public class StatusBoard : MonoBehaviour {
 
         powerPetText.text = powerPet.ToString("F0");
 
-        // Lower values read as faster. A value of exactly 0.5, or 0 or below, falls through to
-        // "-".
-        if (speedPet > 0 && speedPet < 0.5f) { speedPetText.text = "Very Fast"; }
+        // Lower values read as faster. A value of 0 or below falls through to "-".
+        if (speedPet > 0 && speedPet <= 0.5f) { speedPetText.text = "Very Fast"; }
         else if (speedPet > 0.5f && speedPet <= 1.5f) { speedPetText.text = "Fast"; }
         else if (speedPet > 1.5f && speedPet <= 2.5f) { speedPetText.text = "Slow"; }
         else if (speedPet > 2.5f) { speedPetText.text = "Very Slow"; }
