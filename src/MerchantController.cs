@@ -51,8 +51,7 @@ public class MerchantController : MonoBehaviour
         // from the animation clips. Renaming that state stops the movement.
         if (myAnim.GetCurrentAnimatorStateInfo(0).IsName("MerchantJump"))
         {
-            // Translate works in local space, and the flip below mirrors the sprite. moveRight
-            // never changes after Start, so the turn depends on that flip.
+            // Translate ignores the x scale flipped below, so the turn also switches moveRight.
             if (moveRight)
             {
                 transform.Translate(Vector2.right * speedWalk * Time.deltaTime);
@@ -97,13 +96,14 @@ public class MerchantController : MonoBehaviour
         }
 
         // rejected is a one-shot request set from outside. It restarts the countdown, drops the
-        // offer pose and flips the x scale to turn around.
+        // offer pose, flips the x scale and switches moveRight to turn around.
         if (rejected)
         {
             rejected = false;
             timerCurrent = timerWalk;
             myAnim.SetBool("isOffer", false);
             transform.localScale = new Vector2(-transform.localScale.x, transform.localScale.y);
+            moveRight = !moveRight;
         }
     }
 
