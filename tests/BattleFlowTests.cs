@@ -490,6 +490,36 @@ public class BattleFlowTests : Scene
 	}
 
 	[Fact]
+	public void J33_FirstSummonAndResumeAtWave3 ()
+	{
+		TutorialManager tutorial = Tutorial (Gameplay ());
+		EngineHost.RunFrame (0.1f);
+		Assert.Equal (1, PlayerPrefs.GetInt ("Tutorial"));
+		Assert.False (tutorial.TreeGem.GetComponent<Collider2D> ().enabled);
+		Assert.False (tutorial.BattleStart.activeSelf);
+		Assert.False (tutorial.ButtonSelectPet[4].interactable);
+		Run (9.8f);
+		Assert.False (tutorial.HandTutorial[0].activeSelf);
+		Run (0.2f);
+		Assert.Equal (new[] { "isChatBalloonEnemy1", "isChatBalloonCrystal" }, tutorial.ChatBalloon.GetComponent<Animator> ().triggers.ToArray ());
+		Assert.True (tutorial.TreeGem.GetComponent<Collider2D> ().enabled);
+		Assert.True (tutorial.HandTutorial[0].activeSelf);
+
+		// A save left halfway through the second summon (step 12 on wave 3) resumes at step 13,
+		// which freezes the wave's enemies and points at the settings.
+		Battle (3, 3);
+		PlayerPrefs.SetInt ("Tutorial", 12);
+		SceneManager.sceneLoaded += (scene, mode) => tutorial = Tutorial (Manager);
+		SceneManager.LoadScene ("Gameplay1");
+		Run (0.3f);
+		Assert.Equal (13, PlayerPrefs.GetInt ("Tutorial"));
+		Assert.False (GameObject.FindGameObjectWithTag ("Enemy").GetComponent<PathFinderEnemyCommon> ().enabled);
+		Assert.True (tutorial.HandTutorial[6].activeSelf);
+		Assert.False (tutorial.TreeGem.GetComponent<Collider2D> ().enabled);
+		Assert.False (tutorial.ButtonAchievement.activeSelf);
+	}
+
+	[Fact]
 	public void J34_BattleBuffIcons ()
 	{
 		PlayerPrefs.SetInt ("Battle Start", 1);
