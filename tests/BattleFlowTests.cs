@@ -221,9 +221,13 @@ public class BattleFlowTests : Scene
 	[Fact]
 	public void J20_BattleStart ()
 	{
+		// The thief comes when the battle's roll of 21..59 meets the wave: the save is on that wave.
+		Random.InitState (7);
+		int thiefWave = Random.Range (21, 60);
+		Random.InitState (7);
 		PlayerPrefs.SetInt ("World", 1);
-		PlayerPrefs.SetInt ("Wave", 25);
-		PlayerPrefs.SetInt ("Stage", 25);
+		PlayerPrefs.SetInt ("Wave", thiefWave);
+		PlayerPrefs.SetInt ("Stage", thiefWave);
 		PlayerPrefs.SetInt ("Tutor End", 1);
 		PlayerPrefs.SetInt ("Tutorial", 16);
 		PlayerPrefs.SetInt ("WaveDropItem", 5);
@@ -232,11 +236,6 @@ public class BattleFlowTests : Scene
 		EngineHost.RunFrame (0.1f);
 		Assert.Null (GameObject.FindGameObjectWithTag ("Enemy"));
 		Assert.False (Marker (2));
-		Random.InitState (7);
-		int thiefWave = Random.Range (21, 60);
-		PlayerPrefs.SetInt ("Wave", thiefWave);
-		PlayerPrefs.SetInt ("Stage", thiefWave);
-		Random.InitState (7);
 		manager.ButtonBattleStart ("");
 		Assert.Equal (1, PlayerPrefs.GetInt ("Battle Start"));
 		EngineHost.RunFrame (0.1f);
