@@ -95,6 +95,7 @@ public class MenuTests : Scene
 		Make ("BackgroundStart");
 		SceneManager.sceneLoaded += (scene, mode) => {
 			if (scene.name == "GameOver") { Make ("BackgroundGameOver"); return; }
+			if (scene.name == "WinWorld1") { Make ("BackgroundWin"); return; }
 			Make ("BackgroundGameplay");
 			Make ("Player");
 		};
@@ -124,6 +125,9 @@ public class MenuTests : Scene
 		Assert.Same (manager.bgmSound[2], music.clip);
 		Assert.False (music.loop);
 		Assert.True (bgm.enabled);
+		SceneManager.LoadScene ("WinWorld1");
+		Run (0.3f);
+		Assert.Same (manager.bgmSound[7], music.clip);
 	}
 
 	/// <summary>The stamina counter as the scene holds it: its texts are set before Awake.</summary>
@@ -227,11 +231,9 @@ public class MenuTests : Scene
 		return g;
 	}
 
-	[Fact]
-	public void J06_SettingsMenu ()
+	/// <summary>The settings menu on the field, its buttons as the Inspector links them.</summary>
+	static ButtonSetting SettingsMenu ()
 	{
-		PlayerPrefs.SetInt ("Tutorial", 15);
-		GameObject enemy = Field ();
 		ButtonSetting setting = Make<ButtonSetting> ("ButtonSetting");
 		setting.gameObject.AddComponent<AudioSource> ();
 		setting.TreeGem = GameObject.Find ("TreeGem");
@@ -246,6 +248,15 @@ public class MenuTests : Scene
 		setting.ButtonWorldMap = Hidden ("ButtonWorldMap");
 		setting.ButtonSound = Make<Image> ("ButtonSound").gameObject;
 		setting.ButtonSound.GetComponent<Image> ().enabled = false;
+		return setting;
+	}
+
+	[Fact]
+	public void J06_SettingsMenu ()
+	{
+		PlayerPrefs.SetInt ("Tutorial", 15);
+		GameObject enemy = Field ();
+		ButtonSetting setting = SettingsMenu ();
 		GameObject[] floorCanvas = new GameObject[2];
 		for (int i = 0; i < 2; i++) {
 			GameObject floor = Make ("Floor" + i, "Floor");
@@ -288,6 +299,23 @@ public class MenuTests : Scene
 		setting.MenuSettingOpen ();
 		Assert.True (setting.ButtonCredit.activeSelf && setting.ButtonWorldMap.activeSelf);
 		Assert.True (setting.ButtonSound.GetComponent<Image> ().enabled);
+	}
+
+	[Fact]
+	public void J06_SettingsMenu_TutorialSteps ()
+	{
+		foreach ((int saved, int opened, int closed) in new[] { (6, 7, 7), (8, 8, 9), (13, 14, 14) }) {
+			EngineHost.Clear ();
+			PlayerPrefs.SetInt ("Tutorial", saved);
+			Field ();
+			ButtonSetting setting = SettingsMenu ();
+			EngineHost.RunFrame (0.1f);
+			setting.MenuSettingOpen ();
+			Assert.Equal (opened, PlayerPrefs.GetInt ("Tutorial"));
+			Assert.False (setting.ButtonCredit.activeSelf || setting.ButtonWorldMap.activeSelf);
+			setting.MenuSettingClose ();
+			Assert.Equal (closed, PlayerPrefs.GetInt ("Tutorial"));
+		}
 	}
 
 	static readonly string[] AchievementCounters = { "Kill100Enemies", "Kill1000Enemies", "Complete50Wave", "Complete100Wave",
