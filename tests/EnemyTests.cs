@@ -1,0 +1,393 @@
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class EnemyTests : Scene
+{
+	/// <summary>Two colliders meet: the engine sends the message to both, and only while both colliders are on.</summary>
+	static bool Meet (GameObject a, GameObject b, string message = "OnTriggerEnter2D")
+	{
+		if (a == null || b == null || !a.GetComponent<Collider2D> ().enabled || !b.GetComponent<Collider2D> ().enabled) return false;
+		a.SendMessage (message, b.GetComponent<Collider2D> ());
+		b.SendMessage (message, a.GetComponent<Collider2D> ());
+		return true;
+	}
+
+	/// <summary>An object with a trigger collider and one script; a prefab unless asked otherwise.</summary>
+	static T Part<T> (string name, string tag = null, bool prefab = true) where T : Component, new()
+	{
+		GameObject g = prefab ? Prefab (name, tag) : Make (name, tag);
+		g.AddComponent<CircleCollider2D> ();
+		return g.AddComponent<T> ();
+	}
+
+	static GameObject Point (string name, float x, float y)
+	{
+		GameObject g = Make (name);
+		g.transform.position = new Vector3 (x, y, 0);
+		return g;
+	}
+
+	/// <summary>A "Pos" crossing on the path.</summary>
+	static PathPosition Crossing (float x, float y, params GameObject[] crossingPath)
+	{
+		PathPosition pos = Part<PathPosition> ("Pos", "Pos", false);
+		pos.transform.position = new Vector3 (x, y, 0);
+		pos.CrossingPath = System.Array.ConvertAll (crossingPath, g => g.transform);
+		return pos;
+	}
+
+	static GameObject TextPrefab (string name)
+	{
+		GameObject p = Prefab (name);
+		p.AddComponent<SpawnText> ().spawnText = Make<Text> ("Label", parent: p);
+		return p;
+	}
+
+	/// <summary>An enemy as the wave spawns it: high hp, medium defence and speed (hp 90 and speed 0.5 at wave 5).</summary>
+	static EnemyController Enemy (float x, float y, string name = "Enemy")
+	{
+		GameObject g = Make (name, "Enemy");
+		g.transform.position = new Vector3 (x, y, 0);
+		g.AddComponent<CircleCollider2D> ();
+		EnemyController enemy = g.AddComponent<EnemyController> ();
+		enemy.hpHigh = enemy.defMedium = enemy.speedMedium = true;
+		enemy.keyEnemy = name;
+		enemy.barFill = Make<Image> ("HpBar", parent: g);
+		enemy.SpawnText = enemy.SpawnCoinText = enemy.SpawnCrystalText = enemy.SpawnGemText = TextPrefab ("SpawnText");
+		return enemy;
+	}
+
+	static SkeletonAnimation Spine (GameObject owner)
+	{
+		return Make<SkeletonAnimation> ("Spine", parent: owner);
+	}
+
+	/// <summary>The last made of the scene's objects with this tag.</summary>
+	static GameObject Newest (string tag)
+	{
+		GameObject[] found = GameObject.FindGameObjectsWithTag (tag);
+		return found.Length == 0 ? null : found[found.Length - 1];
+	}
+
+	/// <summary>Runs frames for the given time and tells whether an object of that name was there after any of them.</summary>
+	static bool Appears (string name, float seconds)
+	{
+		bool seen = false;
+		for (float t = 0; t < seconds - 1e-4f; t += 0.1f) {
+			EngineHost.RunFrame (0.1f);
+			seen |= GameObject.Find (name) != null;
+		}
+		return seen;
+	}
+
+	[Fact]
+	public void J21_EnemyWalksThePath ()
+	{
+		PlayerPrefs.SetInt ("Wave", 5);
+		Point ("StartPos1", -1f, 3f);
+		Point ("StartPos2", -1.5f, 3f);
+		GameObject a = Point ("A", 2f, 1f), b = Point ("B", 2f, -1f), rock = Point ("RockWay", -3f, 0f);
+		EnemyController enemy = Enemy (0f, 4f);
+		PathFinderEnemyCommon walker = enemy.gameObject.AddComponent<PathFinderEnemyCommon> ();
+		walker.SpineCharacter = Spine (enemy.gameObject);
+		Run (1f);
+		Assert.Equal (-1f, walker.SpineCharacter.transform.localScale.x);
+		Assert.Equal ("Walk", walker.SpineCharacter.AnimationName);
+		Run (4f);
+		Vector3 start = enemy.transform.position;
+		Assert.InRange (start.x, -1.7f, -0.8f);
+		Assert.InRange (start.y, 2.8f, 3.2f);
+		Assert.True (Meet (enemy.gameObject, Crossing (start.x, start.y, a, b, rock).gameObject));
+		Run (12f);
+		Vector2 at = enemy.transform.position;
+		Assert.True (at == (Vector2)a.transform.position || at == (Vector2)b.transform.position);
+		Assert.Equal (1f, walker.SpineCharacter.transform.localScale.x);
+		PathPosition open = Crossing (at.x, at.y, Point ("C", 4f, 0f), Point ("RockWay2", 1f, -3f));
+		open.RockOpen = true;
+		Meet (enemy.gameObject, open.gameObject);
+		Run (2f);
+		Assert.Equal (-1f, walker.SpineCharacter.transform.localScale.x);
+		Run (7f);
+		Assert.True ((Vector2)enemy.transform.position == new Vector2 (1f, -3f));
+	}
+
+	[Fact]
+	public void J23_SkillBeamPutsDamageOverTime ()
+	{
+		PlayerPrefs.SetInt ("Wave", 5);
+		EnemyController enemy = Enemy (1f, 0f), later = Enemy (1.2f, 0f, "Later");
+		ExplosionBuffDemage explosion = Part<ExplosionBuffDemage> ("ExplosionDemage");
+		explosion.BuffDemage = Part<BuffDemage> ("BuffDemage", "BuffDemage").gameObject;
+		explosion.destroyDellay = 0.5f;
+		BeamManager beam = Part<BeamManager> ("SkillBeam", "Beam");
+		beam.ExplosionBeam = explosion.gameObject;
+		EngineHost.RunFrame (0.1f);
+		// What a pet's PetAttackSkill sets on its skill shot.
+		BeamManager shot = Object.Instantiate (beam, Vector3.zero, Quaternion.identity);
+		shot.atkBeam = 40f;
+		shot.percentageBuff = 50f;
+		shot.timer = 2f;
+		Assert.True (Meet (shot.gameObject, enemy.gameObject));
+		Assert.Equal (60f, enemy.hp);
+		GameObject blast = GameObject.Find ("ExplosionDemage(Clone)");
+		Assert.True (Meet (blast, enemy.gameObject));
+		Assert.False (Meet (blast, later.gameObject));
+		GameObject burn = GameObject.Find ("BuffDemage(Clone)");
+		Assert.True (Meet (burn, enemy.gameObject));
+		Assert.False (Meet (burn, later.gameObject));
+		Run (1f);
+		// 50 % of the attack, less the medium defence: 15 hp a second.
+		Assert.Equal (45f, enemy.hp, 1);
+		Assert.Equal (0.25f, burn.transform.position.y - enemy.transform.position.y, 3);
+		Run (1.5f);
+		Assert.True (burn == null);
+		Assert.InRange (enemy.hp, 28.4f, 30.1f);
+		float left = enemy.hp;
+		Run (1f);
+		Assert.Equal (left, enemy.hp);
+		Assert.Equal (90f, later.hp);
+	}
+
+	/// <summary>A pet's skill shot (the fields its PetAttackSkill sets) hits the enemy; the explosion and the buff it leaves meet the enemy.</summary>
+	static GameObject Shoot (BeamManager beam, EnemyController enemy, float atk, float percentage = 0, float timer = 0, string buff = null)
+	{
+		BeamManager shot = Object.Instantiate (beam, enemy.transform.position, Quaternion.identity);
+		shot.atkBeam = atk;
+		shot.percentageBuff = percentage;
+		shot.timer = timer;
+		Meet (shot.gameObject, enemy.gameObject);
+		if (buff == null) return null;
+		Meet (GameObject.Find (beam.ExplosionBeam.name + "(Clone)"), enemy.gameObject);
+		GameObject effect = Newest (buff);
+		Meet (effect, enemy.gameObject);
+		return effect;
+	}
+
+	[Fact]
+	public void SkillEffects_DefenceCutSlowAndFreezeEndWithTheirTime ()
+	{
+		PlayerPrefs.SetInt ("Wave", 5);
+		EnemyController enemy = Enemy (0f, 0f), thief = Enemy (0f, 1f, "Thief");
+		thief.thieve = true;
+		BeamManager plain = Part<BeamManager> ("PetBeam", "Beam");
+		BeamManager cutBeam = Part<BeamManager> ("DefenseBeam", "Beam");
+		ExplosionBuffReduceDefense cut = Part<ExplosionBuffReduceDefense> ("ExplosionDefense");
+		cut.BuffReduceDefense = Part<BuffReduceDefense> ("BuffReduceDefense", "BuffReduceDefense").gameObject;
+		cutBeam.ExplosionBeam = cut.gameObject;
+		BeamManager slowBeam = Part<BeamManager> ("SpeedBeam", "Beam");
+		ExplosionBuffReduceSpeed slow = Part<ExplosionBuffReduceSpeed> ("ExplosionSpeed");
+		slow.BuffReduceSpeed = Part<BuffReduceSpeed> ("BuffReduceSpeed", "BuffReduceSpeed").gameObject;
+		slowBeam.ExplosionBeam = slow.gameObject;
+		ExplosionBuffReduceSpeedNearby frost = Part<ExplosionBuffReduceSpeedNearby> ("ExplosionFreeze");
+		frost.BuffReduceSpeed = Part<BuffFreeze> ("BuffFreeze", "FreezeSkill").gameObject;
+		frost.BuffReduceSpeed.AddComponent<Animator> ();
+		frost.destroyDellay = 0.5f;
+		EngineHost.RunFrame (0.1f);
+
+		// Defence cut: 20 less 25 % is 15, then 40 less (10 less 40 %) is 34 while it lasts, 30 after.
+		GameObject defenceCut = Shoot (cutBeam, enemy, 20f, 40f, 1f, "BuffReduceDefense");
+		Assert.Equal (75f, enemy.hp);
+		EngineHost.RunFrame (0.1f);
+		Shoot (plain, enemy, 40f);
+		Assert.Equal (41f, enemy.hp, 3);
+		Run (1f);
+		Assert.True (defenceCut == null);
+		Shoot (plain, enemy, 40f);
+		Assert.Equal (11f, enemy.hp, 3);
+
+		// Slow: 40 % off the speed while it lasts.
+		GameObject slowDown = Shoot (slowBeam, enemy, 0f, 40f, 1f, "BuffReduceSpeed");
+		EngineHost.RunFrame (0.1f);
+		Assert.Equal (0.3f, enemy.speed, 3);
+		Run (1.1f);
+		Assert.True (slowDown == null);
+		Assert.Equal (0.5f, enemy.speed);
+
+		// Freeze: speed 0 for its time, thawing at the end; a thief is not frozen.
+		foreach (EnemyController target in new[] { enemy, thief }) {
+			ExplosionBuffReduceSpeedNearby blast = Object.Instantiate (frost, target.transform.position, Quaternion.identity);
+			blast.buffCount = 1f;
+			blast.percentageBuff = 100f;
+			Assert.True (Meet (blast.gameObject, target.gameObject));
+			Assert.False (Meet (blast.gameObject, (target == enemy ? thief : enemy).gameObject));
+			Assert.True (Meet (Newest ("FreezeSkill"), target.gameObject));
+		}
+		BuffFreeze ice = GameObject.FindGameObjectWithTag ("FreezeSkill").GetComponent<BuffFreeze> ();
+		EngineHost.RunFrame (0.1f);
+		Assert.Equal (0f, enemy.speed);
+		Assert.True (enemy.freeze);
+		Assert.Equal (0.5f, thief.speed);
+		Assert.DoesNotContain ("isFreezeOff", ice.GetComponent<Animator> ().triggers);
+		Run (0.7f);
+		Assert.Contains ("isFreezeOff", ice.GetComponent<Animator> ().triggers);
+		Run (0.5f);
+		Assert.True (ice == null);
+		Assert.False (enemy.freeze);
+		Assert.Equal (0.5f, enemy.speed);
+	}
+
+	[Fact]
+	public void SkillEffects_AreaPercentageAndFlood ()
+	{
+		PlayerPrefs.SetInt ("Wave", 5);
+		EnemyController first = Enemy (0f, 0f), second = Enemy (0.5f, 0f, "Second");
+		EngineHost.RunFrame (0.1f);
+
+		// The damage area (as a pet's skill spawns it) hurts all inside by 20 less 25 % a second, then goes.
+		BuffDemageArea area = Part<BuffDemageArea> ("DemageArea", "DemageArea", false);
+		area.atkBeam = 20f;
+		area.destroyDellay = 1f;
+		for (int frame = 0; frame < 15; frame++) {
+			EngineHost.RunFrame (0.1f);
+			Meet (area.gameObject, first.gameObject, "OnTriggerStay2D");
+			Meet (area.gameObject, second.gameObject, "OnTriggerStay2D");
+		}
+		Assert.True (area == null);
+		Assert.InRange (first.hp, 73.4f, 76.6f);
+		Assert.Equal (first.hp, second.hp);
+
+		// A percentage beam takes 10 % of the starting hp (90), less the medium defence.
+		BeamDemagePercentage percent = Part<BeamDemagePercentage> ("PercentBeam", "BeamDemagePercentage");
+		BeamDemagePercentage hit = Object.Instantiate (percent, Vector3.zero, Quaternion.identity);
+		hit.percentageAttackDemage = 10f;
+		float before = first.hp;
+		Assert.True (Meet (hit.gameObject, first.gameObject));
+		Assert.False (Meet (hit.gameObject, second.gameObject));
+		Assert.Equal (before - 6.75f, first.hp, 3);
+		EngineHost.RunFrame (0.1f);
+		Assert.True (hit == null);
+
+		// The water flood slows by its percentage while it lasts.
+		BuffReduceSpeedWaterFlood flood = Part<BuffReduceSpeedWaterFlood> ("WaterFlood", "BuffReduceSpeed", false);
+		flood.percentageBuff = 50f;
+		Meet (flood.gameObject, first.gameObject);
+		EngineHost.RunFrame (0.1f);
+		Assert.Equal (0.25f, first.speed, 3);
+		flood.percentageBuff = 20f;
+		EngineHost.RunFrame (0.1f);
+		Assert.Equal (0.4f, first.speed, 3);
+		Object.Destroy (flood.gameObject);
+		Run (0.2f);
+		Assert.Equal (0.5f, first.speed);
+		Assert.Equal (0.5f, second.speed);
+	}
+
+	/// <summary>A rock on the path that opens the given crossing when broken.</summary>
+	static ObstacleHpBar Rock (float x, float y, PathPosition opens, string key = "HpObstacleCurrent1 Upper")
+	{
+		ObstacleHpBar rock = Part<ObstacleHpBar> ("Rock", "Obstacle", false);
+		rock.transform.position = new Vector3 (x, y, 0);
+		rock.gameObject.AddComponent<SpriteRenderer> ();
+		rock.hpObstacle = 30f;
+		rock.keyHpObstacle = key;
+		rock.barFill = Make<Image> ("RockHpBar", parent: rock.gameObject);
+		rock.pathPosition = opens;
+		return rock;
+	}
+
+	static EnemyRockBreaker RockBreaker (float x, float y)
+	{
+		Point ("StartPos1", 0f, 0f);
+		Point ("StartPos2", 5f, 5f);
+		EnemyController enemy = Enemy (x, y, "RockBreaker");
+		EnemyRockBreaker breaker = enemy.gameObject.AddComponent<EnemyRockBreaker> ();
+		breaker.SpineCharacter = Spine (enemy.gameObject);
+		breaker.shootingPos = Make ("ShootingPos", parent: enemy.gameObject).transform;
+		BeamEnemy beam = Part<BeamEnemy> ("RockBeam");
+		beam.attackEnemy = 10f;
+		beam.ExplosionRock = Prefab ("RockExplosion");
+		breaker.BeamRockBreaker = beam.gameObject.AddComponent<Rigidbody2D> ();
+		breaker.deadDelay = 1.5f;
+		PathFinderEnemyRockBreaker walker = enemy.gameObject.AddComponent<PathFinderEnemyRockBreaker> ();
+		walker.rockBreaker = walker.startPosLeft = true;
+		return breaker;
+	}
+
+	/// <summary>Runs frames; each rock-breaker shot that appears flies into the rock. Gives the number of strikes.</summary>
+	static int Strikes (ObstacleHpBar rock, float seconds)
+	{
+		int strikes = 0;
+		for (float t = 0; t < seconds - 1e-4f; t += 0.1f) {
+			EngineHost.RunFrame (0.1f);
+			if (Meet (GameObject.Find ("RockBeam(Clone)"), rock.gameObject)) strikes++;
+		}
+		return strikes;
+	}
+
+	[Fact]
+	public void J26_RockBreakerOpensThePath ()
+	{
+		PlayerPrefs.SetInt ("Wave", 5);
+		GameObject rockWay = Point ("RockWay", 0f, -3f);
+		PathPosition crossing = Crossing (0f, 0f, Point ("A", 2f, 2f), rockWay);
+		ObstacleHpBar rock = Rock (-1f, 0f, crossing);
+		EnemyRockBreaker breaker = RockBreaker (-2f, 0f);
+		Run (2f);
+		Assert.True (Meet (breaker.gameObject, rock.gameObject));
+		Vector3 stopped = breaker.transform.position;
+		Assert.Equal (1, Strikes (rock, 1.3f));
+		Assert.Equal ("Hit", breaker.SpineCharacter.AnimationName);
+		Assert.Equal (stopped, breaker.transform.position);
+		EngineHost.RunFrame (0.1f);
+		Assert.Equal (20f, PlayerPrefs.GetFloat ("HpObstacleCurrent1 Upper"));
+		Assert.Equal (2f / 3f, rock.barFill.fillAmount, 3);
+		Assert.Equal (2, Strikes (rock, 2.5f));
+		Assert.False (rock.GetComponent<SpriteRenderer> ().enabled);
+		Assert.False (rock.GetComponent<Collider2D> ().enabled);
+		Assert.True (crossing.RockOpen);
+		Assert.Equal (0f, PlayerPrefs.GetFloat ("HpObstacleCurrent1 Upper"));
+		Run (2f);
+		Assert.Equal ("Walk", breaker.SpineCharacter.AnimationName);
+		Assert.Equal (0, Strikes (rock, 1f));
+		Assert.InRange (breaker.transform.position.x, -0.2f, 0.2f);
+		Meet (breaker.gameObject, crossing.gameObject);
+		Run (7f);
+		Assert.True ((Vector2)breaker.transform.position == (Vector2)rockWay.transform.position);
+	}
+
+	[Fact]
+	public void Rock_SavedHpAndClosedPassage ()
+	{
+		PlayerPrefs.SetInt ("Wave", 5);
+		PlayerPrefs.SetFloat ("HpObstacle", 50f);
+		PlayerPrefs.SetFloat ("HpObstacleCurrent2 Middle", 20f);
+		PlayerPrefs.SetFloat ("HpObstacleCurrent3 Bottom", 0f);
+		GameObject rockWay = Point ("RockWay", 0f, -3f);
+		PathPosition closed = Crossing (0f, 0f, Point ("A", 2f, 2f), rockWay);
+		PathPosition opened = Crossing (0f, 0f, Point ("B", 2f, 2f), Point ("RockWay2", 0f, 3f));
+		ObstacleHpBar worn = Rock (-1f, 0f, closed, "HpObstacleCurrent2 Middle");
+		ObstacleHpBar broken = Rock (1f, 0f, opened, "HpObstacleCurrent3 Bottom");
+		EnemyRockBreaker breaker = RockBreaker (-2f, 0f);
+		EngineHost.RunFrame (0.1f);
+		Assert.Equal (20f, worn.hpObstacle);
+		Assert.Equal (0.4f, worn.barFill.fillAmount, 3);
+		Assert.True (worn.GetComponent<SpriteRenderer> ().enabled);
+		Assert.False (closed.RockOpen);
+		Assert.False (broken.GetComponent<SpriteRenderer> ().enabled);
+		Assert.True (opened.RockOpen);
+
+		// Unlike other enemies, a rock breaker may pick the closed rock's way.
+		PathFinderEnemyRockBreaker walker = breaker.GetComponent<PathFinderEnemyRockBreaker> ();
+		int rockPicks = 0;
+		for (int seed = 0; seed < 20; seed++) {
+			Random.InitState (seed);
+			Meet (breaker.gameObject, closed.gameObject);
+			if (walker.nextPath == rockWay.transform) rockPicks++;
+		}
+		Assert.InRange (rockPicks, 1, 19);
+
+		// Frozen, it holds its strikes and starts again when the freeze ends.
+		Meet (breaker.gameObject, worn.gameObject);
+		BuffFreeze ice = Part<BuffFreeze> ("Ice", "FreezeSkill", false);
+		ice.gameObject.AddComponent<Animator> ();
+		ice.buffCount = 1.5f;
+		ice.percentageBuff = 100f;
+		Meet (ice.gameObject, breaker.gameObject);
+		Assert.Equal (0, Strikes (worn, 1.5f));
+		Assert.False (breaker.SpineCharacter.enabled);
+		Assert.Equal (1, Strikes (worn, 1.5f));
+		Assert.True (breaker.SpineCharacter.enabled);
+	}
+}
