@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public class BeamEnemy : MonoBehaviour
 {
-    [HideInInspector]
     public float attackEnemy;
     public GameObject ExplosionRock;
 
