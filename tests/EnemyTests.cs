@@ -390,4 +390,227 @@ public class EnemyTests : Scene
 		Assert.Equal (1, Strikes (worn, 1.5f));
 		Assert.True (breaker.SpineCharacter.enabled);
 	}
+
+	/// <summary>A pet on its floor that shoots beams (PetControllerIncreaseDemageAttack), its body a "PetBody" child.</summary>
+	static PetControllerIncreaseDemageAttack Pet (float x, float y)
+	{
+		GameObject g = Make ("Pet", "Pet");
+		g.transform.position = new Vector3 (x, y, 0);
+		g.AddComponent<AudioSource> ();
+		g.AddComponent<CircleCollider2D> ();
+		PetParameter parameter = g.AddComponent<PetParameter> ();
+		parameter.keyPetOnFloor = "Pet On Floor";
+		parameter.keyFloorNumbPet = "Floor Numb Pet";
+		parameter.keyPetGrade = "Grade Pet";
+		PlayerPrefs.SetFloat ("Grade Pet", 1f);
+		PetControllerIncreaseDemageAttack pet = g.AddComponent<PetControllerIncreaseDemageAttack> ();
+		pet.CharacterSpine = Spine (g).gameObject;
+		pet.TurretAim = Make ("TurretAim", parent: g);
+		pet.ShootingPos = Make ("ShootingPos", parent: pet.TurretAim).transform;
+		pet.levelText = Make<Text> ("LevelText", parent: g);
+		pet.priceLevelUpText = Make<Text> ("PriceText", parent: g);
+		pet.Beam = Part<BeamManager> ("PetBeam", "Beam").gameObject.AddComponent<Rigidbody2D> ();
+		pet.BeamSkill = Part<BeamManager> ("PetSkillBeam", "Beam").gameObject.AddComponent<Rigidbody2D> ();
+		pet.SkillAura = Prefab ("SkillAura");
+		pet.startAtkPower = 20f;
+		pet.attackSpeed = 1f;
+		pet.attackSkillSpeed = 60f;
+		pet.rotateSpeed = 360f;
+		pet.shootingRange = 2f;
+		pet.keyPetPowerUp = "Pet Power";
+		pet.keyPetLevel = "Pet Level";
+		pet.keyPriceLevelUp = "Pet Price";
+		Part<PetBody> ("PetBody", "PetBody", false).transform.SetParent (g.transform);
+		return pet;
+	}
+
+	/// <summary>A boss enemy; its skill effect starts hidden.</summary>
+	static EnemyController BossEnemy (string name, out GameObject skillEffect)
+	{
+		EnemyController enemy = Enemy (-1f, -1f, name);
+		enemy.boss = true;
+		skillEffect = Make ("SkillEffect", parent: enemy.gameObject);
+		skillEffect.SetActive (false);
+		return enemy;
+	}
+
+	[Fact]
+	public void J27_FreezeBossShootsAPet ()
+	{
+		PlayerPrefs.SetInt ("Wave", 5);
+		PlayerPrefs.SetInt ("Battle", 1);
+		Point ("StartPos1", -1f, -1f);
+		Point ("StartPos2", -1f, -1f);
+		PetControllerIncreaseDemageAttack pet = Pet (0f, 0f);
+		EnemyController enemy = BossEnemy ("FreezeBoss", out GameObject effect);
+		PathFinderEnemyBossAttackFreeze boss = enemy.gameObject.AddComponent<PathFinderEnemyBossAttackFreeze> ();
+		boss.SpineCharacter = Spine (enemy.gameObject);
+		boss.SkillEffect = effect;
+		boss.skillStartCount = 20f;
+		boss.TurretAim = Make ("BossAim", parent: boss.gameObject);
+		boss.ShootingPos = Make ("BossShootingPos", parent: boss.TurretAim).transform;
+		boss.BeamSkill = Part<EnemyAttack> ("FreezeShot").gameObject.AddComponent<Rigidbody2D> ();
+		boss.startAttackDelay = 1f;
+		boss.timerSkillBuff = 3f;
+		boss.rotateSpeed = 360f;
+		EngineHost.RunFrame (0.1f);
+		Assert.True (Meet (pet.gameObject, boss.gameObject));
+		Meet (boss.gameObject, Crossing (-1f, -1f, Point ("Next", -1.5f, -1.5f)).gameObject);
+		Assert.True (Appears ("PetBeam(Clone)", 1.5f));
+		Assert.True (GameObject.Find ("FreezeShot(Clone)") == null);
+		Assert.True (Appears ("FreezeShot(Clone)", 0.5f));
+		Assert.True (boss.SkillEffect.activeSelf);
+		Assert.Equal ("Ice", boss.SpineCharacter.AnimationName);
+		Assert.True (Meet (GameObject.Find ("FreezeShot(Clone)"), pet.transform.Find ("PetBody").gameObject));
+		Run (0.8f);
+		Assert.True (pet.GetComponent<PetParameter> ().attackFreeze);
+		Assert.False (pet.CharacterSpine.GetComponent<SkeletonAnimation> ().enabled);
+		Assert.False (Appears ("PetBeam(Clone)", 2f));
+		Assert.True (Appears ("PetBeam(Clone)", 1.5f));
+		Assert.False (pet.GetComponent<PetParameter> ().attackFreeze);
+		Assert.True (pet.CharacterSpine.GetComponent<SkeletonAnimation> ().enabled);
+		Assert.Equal ("Walk", boss.SpineCharacter.AnimationName);
+	}
+
+	[Fact]
+	public void BossBuffs_DefenceAndSpeedOnEveryEnemyOnce ()
+	{
+		PlayerPrefs.SetInt ("Wave", 5);
+		Point ("StartPos1", -1f, -1f);
+		Point ("StartPos2", -1f, -1f);
+		EnemyController goblin = Enemy (3f, 3f, "Goblin");
+		goblin.BuffIncreaseSpeedEffect = Make ("SpeedEffect", parent: goblin.gameObject);
+		goblin.BuffIncreaseDefenseEffect = Make ("DefenseEffect", parent: goblin.gameObject);
+		goblin.BuffIncreaseSpeedEffect.SetActive (false);
+		goblin.BuffIncreaseDefenseEffect.SetActive (false);
+		EnemyController enemy = BossEnemy ("DefenceBoss", out GameObject effect);
+		PathFinderEnemyBossBuffDefense guard = enemy.gameObject.AddComponent<PathFinderEnemyBossBuffDefense> ();
+		guard.SpineCharacter = Spine (enemy.gameObject);
+		guard.SkillEffect = effect;
+		guard.skillStartCount = 1f;
+		enemy = BossEnemy ("SpeedBoss", out effect);
+		PathFinderEnemyBossBuffSpeed runner = enemy.gameObject.AddComponent<PathFinderEnemyBossBuffSpeed> ();
+		runner.SpineCharacter = Spine (enemy.gameObject);
+		runner.SkillEffect = effect;
+		runner.skillStartCount = 2f;
+		PathPosition crossing = Crossing (-1f, -1f, Point ("Next", -1.5f, -1.5f));
+		BeamManager beam = Part<BeamManager> ("PetBeam", "Beam");
+		EngineHost.RunFrame (0.1f);
+		Meet (guard.gameObject, crossing.gameObject);
+		Meet (runner.gameObject, crossing.gameObject);
+		Run (0.8f);
+		Assert.False (goblin.skillBossBuffIncreaseDefense);
+		Run (0.3f);
+		Assert.True (goblin.skillBossBuffIncreaseDefense && runner.GetComponent<EnemyController> ().skillBossBuffIncreaseDefense);
+		Assert.True (guard.SkillEffect.activeSelf);
+		Assert.Equal ("Buff", guard.SpineCharacter.AnimationName);
+		EngineHost.RunFrame (0.1f);
+		Assert.True (goblin.BuffIncreaseDefenseEffect.activeSelf);
+		// 40 less the medium defence (10) and 30 % more of it: 27.
+		Shoot (beam, goblin, 40f);
+		Assert.Equal (63f, goblin.hp, 3);
+		Run (1f);
+		Assert.Equal (0.8f, goblin.speed, 3);
+		Assert.True (goblin.BuffIncreaseSpeedEffect.activeSelf);
+		Assert.Equal (0.5f, guard.GetComponent<EnemyController> ().speed);
+		Assert.True (runner.SkillEffect.activeSelf);
+		Run (1f);
+		Assert.Equal ("Walk", guard.SpineCharacter.AnimationName);
+		Meet (runner.gameObject, crossing.gameObject);
+		Run (3f);
+		Assert.Equal (0.8f, goblin.speed, 3);
+	}
+
+	static GameObject SkillButton (string name, out Sprite[] sprites)
+	{
+		GameObject button = Make (name);
+		button.AddComponent<Image> ();
+		button.AddComponent<Button> ();
+		sprites = new[] { new Sprite (), new Sprite () };
+		return button;
+	}
+
+	/// <summary>The battle's skill bar: wave 12 opens the meteor and freeze skills; the freeze cast freezes what it lands on.</summary>
+	static SkillPlayerManager SkillBar ()
+	{
+		PlayerPrefs.SetInt ("Wave", 12);
+		Make<Camera> ("Main Camera", "MainCamera").transform.position = new Vector3 (0, 0, -10);
+		Make<Button> ("ButtonMenu");
+		Make<Button> ("ButtonSettingOpen");
+		SkillPlayerManager skills = Make<SkillPlayerManager> ("SkillPlayerManager");
+		skills.gameObject.AddComponent<AudioSource> ();
+		skills.LightningLock = Make ("LightningLock");
+		skills.FreezeLock = Make ("FreezeLock");
+		skills.MeteorLock = Make ("MeteorLock");
+		skills.BarMpFill = Make<Image> ("BarMpFill");
+		skills.ButtonSkillLightning = SkillButton ("ButtonSkillLightning", out skills.ButtonSpriteLightning);
+		skills.ButtonSkillFreeze = SkillButton ("ButtonSkillFreeze", out skills.ButtonSpriteFreeze);
+		skills.ButtonSkillMeteor = SkillButton ("ButtonSkillMeteor", out skills.ButtonSpriteMeteor);
+		skills.AlertNotAttackArea = Prefab ("AlertNotAttackArea");
+		skills.lightningSkillCost = 8f;
+		skills.freezeSkillCost = 5f;
+		skills.meteorSkillCost = 4f;
+		skills.startTimeFreeze = 4f;
+		ExplosionBuffReduceSpeedNearby freeze = Part<ExplosionBuffReduceSpeedNearby> ("FreezeSkill");
+		freeze.destroyDellay = 1f;
+		BuffReduceSpeed ice = Part<BuffReduceSpeed> ("Ice", "BuffReduceSpeed");
+		ice.freezingSkill = true;
+		freeze.BuffReduceSpeed = ice.gameObject;
+		freeze.gameObject.AddComponent<FreezeSkillAttack> ();
+		skills.FreezingAttackSkill = freeze.gameObject.AddComponent<Rigidbody2D> ();
+		return skills;
+	}
+
+	[Fact]
+	public void J28_PlayerCastsFreeze ()
+	{
+		PlayerPrefs.SetInt ("Battle", 1);
+		PlayerPrefs.SetFloat ("BarMp", 3f);
+		Canvas petCanvas = Make<Canvas> ("PetCanvas", "Canvas Pet");
+		SkillPlayerManager skills = SkillBar ();
+		EngineHost.RunFrame (0.1f);
+		Assert.False (skills.FreezeLock.activeSelf);
+		Assert.True (skills.LightningLock.activeSelf);
+		Assert.False (skills.ButtonSkillFreeze.GetComponent<Button> ().interactable);
+		skills.FreezeSkill ();
+		EngineHost.RunFrame (0.1f);
+		Assert.Same (skills.ButtonSpriteFreeze[1], skills.ButtonSkillFreeze.GetComponent<Image> ().sprite);
+		Run (7f);
+		Assert.Equal (0.516f, skills.BarMpFill.fillAmount, 2);
+		Assert.True (skills.ButtonSkillFreeze.GetComponent<Button> ().interactable);
+		skills.FreezeSkill ();
+		EngineHost.RunFrame (0.1f);
+		Assert.Same (skills.ButtonSpriteFreeze[0], skills.ButtonSkillFreeze.GetComponent<Image> ().sprite);
+		Assert.False (petCanvas.enabled);
+		Assert.False (GameObject.Find ("ButtonMenu").GetComponent<Button> ().enabled);
+
+		// A touch outside the field only warns; one inside casts there and spends the MP.
+		EngineHost.SetInput (touches: new Vector2 (0f, -4f));
+		EngineHost.RunFrame (0.1f);
+		Assert.NotNull (GameObject.Find ("AlertNotAttackArea(Clone)"));
+		Assert.Null (GameObject.Find ("FreezeSkill(Clone)"));
+		EngineHost.SetInput (touches: new Vector2 (1f, 1f));
+		EngineHost.RunFrame (0.1f);
+		GameObject cast = GameObject.Find ("FreezeSkill(Clone)");
+		Assert.Equal (new Vector3 (1f, 1f, 0f), cast.transform.position);
+		Assert.Equal (0.25f, PlayerPrefs.GetFloat ("BarMp"), 2);
+		Assert.Equal (1f, PlayerPrefs.GetFloat ("UseSkillMagic25x"));
+		Assert.Equal (1f, PlayerPrefs.GetFloat ("UseSkillMagic100x"));
+		Assert.Equal (1f, PlayerPrefs.GetFloat ("UseSkillMagic250x"));
+		Assert.True (petCanvas.enabled);
+		Assert.True (GameObject.Find ("ButtonMenu").GetComponent<Button> ().enabled);
+
+		// The cast holds the saved freeze time and freezes the enemy it lands on for it.
+		EnemyController enemy = Enemy (1f, 1f);
+		EngineHost.RunFrame (0.1f);
+		Assert.True (Meet (cast, enemy.gameObject));
+		Assert.Equal (4f, Newest ("BuffReduceSpeed").GetComponent<BuffReduceSpeed> ().buffCount);
+		Assert.True (Meet (Newest ("BuffReduceSpeed"), enemy.gameObject));
+		Run (3.8f);
+		Assert.Equal (0f, enemy.speed);
+		Assert.True (enemy.freeze);
+		Run (0.5f);
+		Assert.False (enemy.freeze);
+		Assert.Equal (0.5f, enemy.speed);
+	}
 }
