@@ -99,6 +99,10 @@ public class EnemyTests : Scene
 		Vector3 start = enemy.transform.position;
 		Assert.InRange (start.x, -1.7f, -0.8f);
 		Assert.InRange (start.y, 2.8f, 3.2f);
+		// A seed under which a pick among all three would take the rock's way: closed, it is never picked.
+		int seed = 0;
+		do Random.InitState (++seed); while (Random.Range (0, 3) != 2);
+		Random.InitState (seed);
 		Assert.True (Meet (enemy.gameObject, Crossing (start.x, start.y, a, b, rock).gameObject));
 		Run (12f);
 		Vector2 at = enemy.transform.position;
@@ -612,5 +616,32 @@ public class EnemyTests : Scene
 		Run (0.5f);
 		Assert.False (enemy.freeze);
 		Assert.Equal (0.5f, enemy.speed);
+	}
+
+	[Fact]
+	public void PlayerSkills_RefillOnlyInBattleAndOneArmedAtATime ()
+	{
+		PlayerPrefs.SetFloat ("BarMp", 6f);
+		SkillPlayerManager skills = SkillBar ();
+		Run (1f);
+		Assert.Equal (6f, PlayerPrefs.GetFloat ("BarMp"));
+		skills.MeteorSkill ();
+		EngineHost.RunFrame (0.1f);
+		Assert.Same (skills.ButtonSpriteMeteor[0], skills.ButtonSkillMeteor.GetComponent<Image> ().sprite);
+		skills.FreezeSkill ();
+		EngineHost.RunFrame (0.1f);
+		Assert.Same (skills.ButtonSpriteFreeze[0], skills.ButtonSkillFreeze.GetComponent<Image> ().sprite);
+		Assert.Same (skills.ButtonSpriteMeteor[1], skills.ButtonSkillMeteor.GetComponent<Image> ().sprite);
+		skills.FreezeSkill ();
+		EngineHost.RunFrame (0.1f);
+		Assert.Same (skills.ButtonSpriteFreeze[1], skills.ButtonSkillFreeze.GetComponent<Image> ().sprite);
+		Assert.True (GameObject.Find ("ButtonMenu").GetComponent<Button> ().enabled);
+		EngineHost.SetInput (touches: new Vector2 (1f, 1f));
+		EngineHost.RunFrame (0.1f);
+		Assert.Null (GameObject.Find ("FreezeSkill(Clone)"));
+		PlayerPrefs.SetInt ("Battle", 1);
+		Run (15f);
+		Assert.InRange (PlayerPrefs.GetFloat ("BarMp"), 10f, 10.03f);
+		Assert.Equal (1f, skills.BarMpFill.fillAmount);
 	}
 }
