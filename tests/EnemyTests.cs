@@ -38,13 +38,6 @@ public class EnemyTests : Scene
 		return pos;
 	}
 
-	static GameObject TextPrefab (string name)
-	{
-		GameObject p = Prefab (name);
-		p.AddComponent<SpawnText> ().spawnText = Make<Text> ("Label", parent: p);
-		return p;
-	}
-
 	/// <summary>An enemy as the wave spawns it: high hp, medium defence and speed (hp 90 and speed 0.5 at wave 5).</summary>
 	static EnemyController Enemy (float x, float y, string name = "Enemy")
 	{
@@ -55,13 +48,9 @@ public class EnemyTests : Scene
 		enemy.hpHigh = enemy.defMedium = enemy.speedMedium = true;
 		enemy.keyEnemy = name;
 		enemy.barFill = Make<Image> ("HpBar", parent: g);
-		enemy.SpawnText = enemy.SpawnCoinText = enemy.SpawnCrystalText = enemy.SpawnGemText = TextPrefab ("SpawnText");
+		enemy.SpawnText = enemy.SpawnCoinText = enemy.SpawnCrystalText = enemy.SpawnGemText = Prefab ("SpawnText");
+		enemy.SpawnText.AddComponent<SpawnText> ().spawnText = Make<Text> ("Label", parent: enemy.SpawnText);
 		return enemy;
-	}
-
-	static SkeletonAnimation Spine (GameObject owner)
-	{
-		return Make<SkeletonAnimation> ("Spine", parent: owner);
 	}
 
 	/// <summary>The last made of the scene's objects with this tag.</summary>
@@ -69,6 +58,21 @@ public class EnemyTests : Scene
 	{
 		GameObject[] found = GameObject.FindGameObjectsWithTag (tag);
 		return found.Length == 0 ? null : found[found.Length - 1];
+	}
+
+	/// <summary>A pet's skill shot (the fields its PetAttackSkill sets) hits the enemy; the explosion and the buff it leaves meet the enemy.</summary>
+	static GameObject Shoot (BeamManager beam, EnemyController enemy, float atk, float percentage = 0, float timer = 0, string buff = null)
+	{
+		BeamManager shot = Object.Instantiate (beam, enemy.transform.position, Quaternion.identity);
+		shot.atkBeam = atk;
+		shot.percentageBuff = percentage;
+		shot.timer = timer;
+		Meet (shot.gameObject, enemy.gameObject);
+		if (buff == null) return null;
+		Meet (GameObject.Find (beam.ExplosionBeam.name + "(Clone)"), enemy.gameObject);
+		GameObject effect = Newest (buff);
+		Meet (effect, enemy.gameObject);
+		return effect;
 	}
 
 	/// <summary>Runs frames for the given time and tells whether an object of that name was there after any of them.</summary>
@@ -91,7 +95,7 @@ public class EnemyTests : Scene
 		GameObject a = Point ("A", 2f, 1f), b = Point ("B", 2f, -1f), rock = Point ("RockWay", -3f, 0f);
 		EnemyController enemy = Enemy (0f, 4f);
 		PathFinderEnemyCommon walker = enemy.gameObject.AddComponent<PathFinderEnemyCommon> ();
-		walker.SpineCharacter = Spine (enemy.gameObject);
+		walker.SpineCharacter = Make<SkeletonAnimation> ("Spine", parent: enemy.gameObject);
 		Run (1f);
 		Assert.Equal (-1f, walker.SpineCharacter.transform.localScale.x);
 		Assert.Equal ("Walk", walker.SpineCharacter.AnimationName);
@@ -152,21 +156,6 @@ public class EnemyTests : Scene
 		Run (1f);
 		Assert.Equal (left, enemy.hp);
 		Assert.Equal (90f, later.hp);
-	}
-
-	/// <summary>A pet's skill shot (the fields its PetAttackSkill sets) hits the enemy; the explosion and the buff it leaves meet the enemy.</summary>
-	static GameObject Shoot (BeamManager beam, EnemyController enemy, float atk, float percentage = 0, float timer = 0, string buff = null)
-	{
-		BeamManager shot = Object.Instantiate (beam, enemy.transform.position, Quaternion.identity);
-		shot.atkBeam = atk;
-		shot.percentageBuff = percentage;
-		shot.timer = timer;
-		Meet (shot.gameObject, enemy.gameObject);
-		if (buff == null) return null;
-		Meet (GameObject.Find (beam.ExplosionBeam.name + "(Clone)"), enemy.gameObject);
-		GameObject effect = Newest (buff);
-		Meet (effect, enemy.gameObject);
-		return effect;
 	}
 
 	[Fact]
@@ -297,7 +286,7 @@ public class EnemyTests : Scene
 		Point ("StartPos2", 5f, 5f);
 		EnemyController enemy = Enemy (x, y, "RockBreaker");
 		EnemyRockBreaker breaker = enemy.gameObject.AddComponent<EnemyRockBreaker> ();
-		breaker.SpineCharacter = Spine (enemy.gameObject);
+		breaker.SpineCharacter = Make<SkeletonAnimation> ("Spine", parent: enemy.gameObject);
 		breaker.shootingPos = Make ("ShootingPos", parent: enemy.gameObject).transform;
 		BeamEnemy beam = Part<BeamEnemy> ("RockBeam");
 		beam.attackEnemy = 10f;
@@ -408,7 +397,7 @@ public class EnemyTests : Scene
 		parameter.keyPetGrade = "Grade Pet";
 		PlayerPrefs.SetFloat ("Grade Pet", 1f);
 		PetControllerIncreaseDemageAttack pet = g.AddComponent<PetControllerIncreaseDemageAttack> ();
-		pet.CharacterSpine = Spine (g).gameObject;
+		pet.CharacterSpine = Make<SkeletonAnimation> ("Spine", parent: g).gameObject;
 		pet.TurretAim = Make ("TurretAim", parent: g);
 		pet.ShootingPos = Make ("ShootingPos", parent: pet.TurretAim).transform;
 		pet.levelText = Make<Text> ("LevelText", parent: g);
@@ -448,7 +437,7 @@ public class EnemyTests : Scene
 		PetControllerIncreaseDemageAttack pet = Pet (0f, 0f);
 		EnemyController enemy = BossEnemy ("FreezeBoss", out GameObject effect);
 		PathFinderEnemyBossAttackFreeze boss = enemy.gameObject.AddComponent<PathFinderEnemyBossAttackFreeze> ();
-		boss.SpineCharacter = Spine (enemy.gameObject);
+		boss.SpineCharacter = Make<SkeletonAnimation> ("Spine", parent: enemy.gameObject);
 		boss.SkillEffect = effect;
 		boss.skillStartCount = 20f;
 		boss.TurretAim = Make ("BossAim", parent: boss.gameObject);
@@ -489,12 +478,12 @@ public class EnemyTests : Scene
 		goblin.BuffIncreaseDefenseEffect.SetActive (false);
 		EnemyController enemy = BossEnemy ("DefenceBoss", out GameObject effect);
 		PathFinderEnemyBossBuffDefense guard = enemy.gameObject.AddComponent<PathFinderEnemyBossBuffDefense> ();
-		guard.SpineCharacter = Spine (enemy.gameObject);
+		guard.SpineCharacter = Make<SkeletonAnimation> ("Spine", parent: enemy.gameObject);
 		guard.SkillEffect = effect;
 		guard.skillStartCount = 1f;
 		enemy = BossEnemy ("SpeedBoss", out effect);
 		PathFinderEnemyBossBuffSpeed runner = enemy.gameObject.AddComponent<PathFinderEnemyBossBuffSpeed> ();
-		runner.SpineCharacter = Spine (enemy.gameObject);
+		runner.SpineCharacter = Make<SkeletonAnimation> ("Spine", parent: enemy.gameObject);
 		runner.SkillEffect = effect;
 		runner.skillStartCount = 2f;
 		PathPosition crossing = Crossing (-1f, -1f, Point ("Next", -1.5f, -1.5f));
@@ -523,15 +512,6 @@ public class EnemyTests : Scene
 		Meet (runner.gameObject, crossing.gameObject);
 		Run (3f);
 		Assert.Equal (0.8f, goblin.speed, 3);
-	}
-
-	static GameObject SkillButton (string name, out Sprite[] sprites)
-	{
-		GameObject button = Make (name);
-		button.AddComponent<Image> ();
-		button.AddComponent<Button> ();
-		sprites = new[] { new Sprite (), new Sprite () };
-		return button;
 	}
 
 	/// <summary>The battle's skill bar: wave 12 opens the meteor and freeze skills; the freeze cast freezes what it lands on.</summary>
@@ -563,6 +543,15 @@ public class EnemyTests : Scene
 		freeze.gameObject.AddComponent<FreezeSkillAttack> ();
 		skills.FreezingAttackSkill = freeze.gameObject.AddComponent<Rigidbody2D> ();
 		return skills;
+
+		static GameObject SkillButton (string name, out Sprite[] sprites)
+		{
+			GameObject button = Make (name);
+			button.AddComponent<Image> ();
+			button.AddComponent<Button> ();
+			sprites = new[] { new Sprite (), new Sprite () };
+			return button;
+		}
 	}
 
 	[Fact]
