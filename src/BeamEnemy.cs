@@ -5,6 +5,7 @@ using UnityEngine;
 /// </summary>
 public class BeamEnemy : MonoBehaviour
 {
+    [HideInInspector]
     public float attackEnemy;
     public GameObject ExplosionRock;
 
