@@ -203,6 +203,37 @@ public class CombatTests : Scene
 	}
 
 	[Fact]
+	public void PetLevelCap_AndStatusInBattle ()
+	{
+		PlayerPrefs.SetFloat ("Coin", 1000f);
+		PlayerPrefs.SetInt ("Totem Level", 9);
+		PlayerPrefs.SetInt ("Totem Price", 100);
+		PlayerPrefs.SetInt ("Capped Level", 10);
+		StatusBoard board = Board ();
+		PetControllerTotemEpic3 totem = Pet<PetControllerTotemEpic3> ("Totem"), capped = Pet<PetControllerTotemEpic3> ("Capped");
+		Run (0.1f);
+		Assert.Equal ("MAX", capped.priceLevelUpText.text);
+		Assert.Equal ("100", totem.priceLevelUpText.text);
+		// The speed totem stops at level 10.
+		totem.ButtonLevelUp ();
+		totem.ButtonLevelUp ();
+		Run (0.1f);
+		Assert.Equal ("Lv10", totem.levelText.text);
+		Assert.Equal ("MAX", totem.priceLevelUpText.text);
+		Assert.Equal (900f, PlayerPrefs.GetFloat ("Coin"));
+		Assert.Equal (10, PlayerPrefs.GetInt ("Totem Level"));
+
+		// In battle the status button shows the ring only; the board stays hidden.
+		PlayerPrefs.SetInt ("Battle", 1);
+		Run (0.1f);
+		totem.ButtonStatus ();
+		Run (0.2f);
+		Assert.True (totem.transform.Find ("RangeOfAttack").gameObject.activeSelf);
+		Assert.False (board.namePetText.enabled);
+		Assert.Null (board.namePet);
+	}
+
+	[Fact]
 	public void J22_PetAttacksEnemyInRange ()
 	{
 		PlayerPrefs.SetFloat ("Pet Power", 40f);
