@@ -11,7 +11,7 @@ public class CombatTests : Scene
 	static void Inspect (object component, params (string name, object value)[] fields)
 	{
 		foreach ((string name, object value) in fields) {
-			var field = component.GetType ().GetField (name);
+			System.Reflection.FieldInfo field = component.GetType ().GetField (name);
 			if (field != null) field.SetValue (component, value is IConvertible && field.FieldType.IsPrimitive ? Convert.ChangeType (value, field.FieldType) : value);
 		}
 	}
@@ -67,18 +67,17 @@ public class CombatTests : Scene
 		return board;
 	}
 
-	static GameObject TextPrefab (string name, bool dropItem)
-	{
-		GameObject prefab = Prefab (name);
-		SpawnText spawn = prefab.AddComponent<SpawnText> ();
-		spawn.spawnText = prefab.AddComponent<Text> ();
-		spawn.dropItem = dropItem;
-		return prefab;
-	}
-
 	/// <summary>An enemy as the spawner sets it: tagged "Enemy", a collider, its hp bar and texts.</summary>
 	static EnemyController Enemy (string name, Vector3 position = default)
 	{
+		GameObject TextPrefab (string prefabName, bool dropItem)
+		{
+			GameObject prefab = Prefab (prefabName);
+			SpawnText spawn = prefab.AddComponent<SpawnText> ();
+			spawn.spawnText = prefab.AddComponent<Text> ();
+			spawn.dropItem = dropItem;
+			return prefab;
+		}
 		EnemyController enemy = Make<EnemyController> (name, "Enemy");
 		enemy.transform.position = position;
 		enemy.keyEnemy = name + " Seen";
@@ -127,7 +126,7 @@ public class CombatTests : Scene
 		for (int i = 0; i < enemies.Length; i++) Meet (beams[i], enemies[i]);
 	}
 
-	/// <summary>Runs frames of 0.1 s until found is not null (at most limit seconds); gives the seconds run.</summary>
+	/// <summary>Runs frames of 0.1 s until found() holds, for at most limit seconds; gives the seconds run.</summary>
 	static float RunUntil (Func<bool> found, float limit)
 	{
 		int frames = 0;
@@ -274,6 +273,7 @@ public class CombatTests : Scene
 
 		Meet (pet, enemy, "OnTriggerExit2D");
 		Meet (pet, later, "OnTriggerExit2D");
+		// No beam for the next 3 s.
 		Assert.Equal (3f, RunUntil (() => GameObject.Find ("Beam(Clone)") != null, 3f), 1);
 		Assert.Equal (110f, enemy.hp);
 	}
