@@ -209,7 +209,7 @@ public class CombatTests : Scene
 		PlayerPrefs.SetInt ("Totem Price", 100);
 		PlayerPrefs.SetInt ("Capped Level", 10);
 		StatusBoard board = Board ();
-		PetControllerTotemEpic3 totem = Pet<PetControllerTotemEpic3> ("Totem"), capped = Pet<PetControllerTotemEpic3> ("Capped");
+		PetControllerTotemEpic3 totem = Totem<PetControllerTotemEpic3> ("Totem", Vector3.zero), capped = Totem<PetControllerTotemEpic3> ("Capped", Vector3.right);
 		Run (0.1f);
 		Assert.Equal ("MAX", capped.priceLevelUpText.text);
 		Assert.Equal ("100", totem.priceLevelUpText.text);
