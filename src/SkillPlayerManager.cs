@@ -202,7 +202,7 @@ public class SkillPlayerManager : MonoBehaviour {
                 {
                     if (touchPos.y > cameraPos.y - 3f && touchPos.y < cameraPos.y + 3.2f && touchPos.x > cameraPos.x - 2.2f && touchPos.x < cameraPos.x + 2.2f)
                     {
-                        Object.Instantiate(LightningAttackSkill, touchPos, Quaternion.identity);
+                        Object.Instantiate(LightningAttackSkill, touchPos, Quaternion.identity).GetComponent<BeamManager>().atkBeam = lightningAttack;
                         barMp -= lightningSkillCost;
                         lightningSkill = false;
                         EnableCanvasPet();
@@ -228,7 +228,7 @@ public class SkillPlayerManager : MonoBehaviour {
                 {
                     if (touchPos.y > cameraPos.y - 3f && touchPos.y < cameraPos.y + 3.2f && touchPos.x > cameraPos.x - 2.2f && touchPos.x < cameraPos.x + 2.2f)
                     {
-                        Object.Instantiate(MeteorAttackSkill, touchPos, Quaternion.identity);
+                        Object.Instantiate(MeteorAttackSkill, touchPos, Quaternion.identity).GetComponent<BeamManager>().atkBeam = meteorAttack;
                         barMp -= meteorSkillCost;
                         meteorSkill = false;
                         EnableCanvasPet();

@@ -633,4 +633,31 @@ public class EnemyTests : Scene
 		Assert.InRange (PlayerPrefs.GetFloat ("BarMp"), 10f, 10.03f);
 		Assert.Equal (1f, skills.BarMpFill.fillAmount);
 	}
+
+	[Fact]
+	public void PlayerSkills_LightningAndMeteorStrikeWithTheirSavedAttack ()
+	{
+		PlayerPrefs.SetInt ("LightningSkillOpen", 1);
+		PlayerPrefs.SetFloat ("LightningSkillAttack", 120f);
+		PlayerPrefs.SetFloat ("MeteorSkillAttack", 80f);
+		PlayerPrefs.SetFloat ("BarMp", 20f);
+		SkillPlayerManager skills = SkillBar ();
+		skills.LightningAttackSkill = Part<BeamManager> ("LightningSkill", "LightningSkill").gameObject.AddComponent<Rigidbody2D> ();
+		skills.MeteorAttackSkill = Part<BeamManager> ("MeteorSkill", "MeteorSkill").gameObject;
+		EnemyController enemy = Enemy (1f, 1f);
+		EngineHost.RunFrame (0.1f);
+		float hp = enemy.hp;
+
+		// Lightning ignores defence; the meteor's 80 loses the medium defence (20).
+		skills.LightningSkill ();
+		EngineHost.SetInput (touches: new Vector2 (1f, 1f));
+		EngineHost.RunFrame (0.1f);
+		Assert.True (Meet (GameObject.Find ("LightningSkill(Clone)"), enemy.gameObject));
+		Assert.Equal (hp - 120f, enemy.hp, 3);
+		skills.MeteorSkill ();
+		EngineHost.SetInput (touches: new Vector2 (1f, 1f));
+		EngineHost.RunFrame (0.1f);
+		Assert.True (Meet (GameObject.Find ("MeteorSkill(Clone)"), enemy.gameObject));
+		Assert.Equal (hp - 180f, enemy.hp, 3);
+	}
 }
