@@ -16,13 +16,6 @@ public class BattleFlowTests : Scene
 
 	static GameObject Find (string name) { return GameObject.Find (name); }
 
-	static GameObject Hidden (string name)
-	{
-		GameObject g = Make (name);
-		g.SetActive (false);
-		return g;
-	}
-
 	static GameObject WithButton (string name) { return Make<Button> (name).gameObject; }
 
 	/// <summary>An enemy prefab: EnemyController, its collider and bar, and the common path finder.</summary>

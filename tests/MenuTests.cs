@@ -224,13 +224,6 @@ public class MenuTests : Scene
 		Assert.Equal (runs, enemy.transform.Find ("Canvas").gameObject.activeSelf);
 	}
 
-	static GameObject Hidden (string name, GameObject parent = null)
-	{
-		GameObject g = Make (name, null, parent);
-		g.SetActive (false);
-		return g;
-	}
-
 	/// <summary>The settings menu on the field, its buttons as the Inspector links them.</summary>
 	static ButtonSetting SettingsMenu ()
 	{

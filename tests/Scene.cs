@@ -23,6 +23,14 @@ public abstract class Scene
 		return Make (name, tag, parent).AddComponent<T> ();
 	}
 
+	/// <summary>A scene object that starts inactive.</summary>
+	public static GameObject Hidden (string name, GameObject parent = null)
+	{
+		GameObject g = Make (name, null, parent);
+		g.SetActive (false);
+		return g;
+	}
+
 	/// <summary>A prefab: kept out of the scene, its scripts not woken.</summary>
 	public static GameObject Prefab (string name, string tag = null)
 	{

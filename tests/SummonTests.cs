@@ -21,13 +21,6 @@ public class SummonTests : Scene
 		return names;
 	}
 
-	static GameObject Hidden (string name, GameObject parent)
-	{
-		GameObject g = Make (name, parent: parent);
-		g.SetActive (false);
-		return g;
-	}
-
 	/// <summary>The menu's first run writes the game-wide defaults of a new save; then the player leaves it.</summary>
 	static void FreshSave ()
 	{
