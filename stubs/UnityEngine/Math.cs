@@ -11,10 +11,8 @@ namespace UnityEngine
 
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 
-		public static Vector2 zero { get { return new Vector2 (0, 0); } }
 		public static Vector2 right { get { return new Vector2 (1, 0); } }
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y); } }
-		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
 		public static Vector2 MoveTowards (Vector2 current, Vector2 target, float maxDistanceDelta)
 		{
@@ -23,8 +21,6 @@ namespace UnityEngine
 			if (dist <= maxDistanceDelta || dist == 0) return target;
 			return current + d / dist * maxDistanceDelta;
 		}
-
-		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
 
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
@@ -48,15 +44,13 @@ namespace UnityEngine
 		public float z;
 
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3 (float x, float y) : this (x, y, 0) { }
 
 		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
-		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
-		public static Vector3 right { get { return new Vector3 (1, 0, 0); } }
+		internal static Vector3 one { get { return new Vector3 (1, 1, 1); } }
+		internal static Vector3 right { get { return new Vector3 (1, 0, 0); } }
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
 
-		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
+		internal static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -136,21 +130,19 @@ namespace UnityEngine
 	{
 		public const float PI = (float)Math.PI;
 		public const float Rad2Deg = 57.29578f;
-		public const float Deg2Rad = PI / 180f;
 
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
-		public static float Abs (float f) { return Math.Abs (f); }
-		public static float Clamp (float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+		internal static float Clamp (float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 
-		public static float Repeat (float t, float length) { return Clamp (t - (float)Math.Floor (t / length) * length, 0, length); }
+		static float Repeat (float t, float length) { return Clamp (t - (float)Math.Floor (t / length) * length, 0, length); }
 
-		public static float DeltaAngle (float current, float target)
+		static float DeltaAngle (float current, float target)
 		{
 			float delta = Repeat (target - current, 360f);
 			return delta > 180f ? delta - 360f : delta;
 		}
 
-		public static float MoveTowards (float current, float target, float maxDelta)
+		static float MoveTowards (float current, float target, float maxDelta)
 		{
 			return Math.Abs (target - current) <= maxDelta ? target : current + Math.Sign (target - current) * maxDelta;
 		}
