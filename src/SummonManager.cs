@@ -388,7 +388,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetCommon1");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetCommonGrade[0]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetCommon1", gradePoin);
@@ -454,7 +454,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetCommon2");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetCommonGrade[1]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetCommon2", gradePoin);
@@ -514,7 +514,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetCommon4");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetCommonGrade[3]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetCommon4", gradePoin);
@@ -570,7 +570,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetCommon5");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetCommonGrade[4]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetCommon5", gradePoin);
@@ -626,7 +626,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetCommon6");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetCommonGrade[5]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetCommon6", gradePoin);
@@ -703,7 +703,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetRare2");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetRareGrade[1]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetRare2", gradePoin);
@@ -759,7 +759,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetRare3");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetRareGrade[2]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetRare3", gradePoin);
@@ -815,7 +815,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetRare4");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetRareGrade[3]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetRare4", gradePoin);
@@ -871,7 +871,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetRare5");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetRareGrade[4]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetRare5", gradePoin);
@@ -927,7 +927,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetRare6");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetRareGrade[5]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetRare6", gradePoin);
@@ -983,7 +983,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetRare7");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetRareGrade[6]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetRare7", gradePoin);
@@ -1039,7 +1039,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetRare8");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetRareGrade[7]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetRare8", gradePoin);
@@ -1105,7 +1105,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetEpic1");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetEpicGrade[0]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetEpic1", gradePoin);
@@ -1161,7 +1161,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetEpic2");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetEpicGrade[1]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetEpic2", gradePoin);
@@ -1217,7 +1217,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetEpic3");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetEpicGrade[2]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetEpic3", gradePoin);
@@ -1273,7 +1273,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetEpic4");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetEpicGrade[3]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetEpic4", gradePoin);
@@ -1329,7 +1329,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetEpic5");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetEpicGrade[4]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetEpic5", gradePoin);
@@ -1385,7 +1385,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetEpic6");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetEpicGrade[5]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetEpic6", gradePoin);
@@ -1441,7 +1441,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetEpic7");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetEpicGrade[6]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetEpic7", gradePoin);
@@ -1546,7 +1546,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetEpic1");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetEpicGrade[0]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetEpic1", gradePoin);
@@ -1602,7 +1602,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetEpic2");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetEpicGrade[1]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetEpic2", gradePoin);
@@ -1658,7 +1658,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetEpic3");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetEpicGrade[2]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetEpic3", gradePoin);
@@ -1714,7 +1714,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetEpic4");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetEpicGrade[3]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetEpic4", gradePoin);
@@ -1770,7 +1770,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetEpic5");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetEpicGrade[4]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetEpic5", gradePoin);
@@ -1826,7 +1826,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetEpic6");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetEpicGrade[5]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetEpic6", gradePoin);
@@ -1882,7 +1882,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetEpic7");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetEpicGrade[6]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetEpic7", gradePoin);
@@ -1949,7 +1949,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetLegend1");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetLegendGrade[0]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetLegend1", gradePoin);
@@ -2005,7 +2005,7 @@ public class SummonManager : MonoBehaviour
 				{
 					gradePoin = PlayerPrefs.GetFloat("GradePoinPetLegend2");
 
-					if (gradePet < gradeMax)
+					if (PlayerPrefs.GetFloat(keyPetLegendGrade[1]) < gradeMax)
 					{
 						gradePoin = gradePoin + 1;
 						PlayerPrefs.SetFloat("GradePoinPetLegend2", gradePoin);

@@ -368,6 +368,17 @@ public class SummonTests : Scene
 		Assert.True (summon.ButtonOk.activeSelf);
 		Assert.Equal (11f, PlayerPrefs.GetFloat ("Gem"));
 		Assert.Null (GameObject.Find ("SpawnGemText(Clone)"));
+		Assert.Equal (3f, PlayerPrefs.GetFloat ("GradePoinPetEpic6"));
+
+		// The next pet's point is checked against its own grade, not the grade-18 pet's.
+		PlayerPrefs.SetInt ("EpicPet3", 1);
+		PlayerPrefs.SetFloat ("GradePoinPetEpic3", 0f);
+		PlayerPrefs.SetFloat ("Gem", 60f);
+		summon.ExitPanelSummonEffectButton ();
+		Random.InitState (2);
+		summon.ButtonSummonEpicToLegend ();
+		Assert.Equal ("Epic pet 3", summon.petNameText.text);
+		Assert.Equal (1f, PlayerPrefs.GetFloat ("GradePoinPetEpic3"));
 	}
 
 	[Fact]
