@@ -74,6 +74,7 @@ public class RealtimeTimer : MonoBehaviour
 			}
 			PlayerPrefs.SetInt("stamina", stamina);
 			PlayerPrefs.SetFloat("timer", timer);
+			PlayerPrefs.DeleteKey("Exit Time");
 
 				
 
@@ -170,6 +171,7 @@ public class RealtimeTimer : MonoBehaviour
 					stamina = stamina + StaminaOnExit;
 					StaminaText.text = stamina.ToString();
 					PlayerPrefs.SetInt("stamina", stamina);
+					PlayerPrefs.DeleteKey("Exit Time");
 			}
         }
     }

@@ -158,6 +158,8 @@ public class MenuTests : Scene
 		Assert.Equal (14, PlayerPrefs.GetInt ("stamina"));
 		Assert.Equal (50f, PlayerPrefs.GetFloat ("timer"), 0);
 		Assert.Equal ("14", timer.StaminaText.text);
+		timer.gameObject.SendMessage ("OnApplicationFocus", true);
+		Assert.Equal (14, PlayerPrefs.GetInt ("stamina"));
 		EngineHost.RunFrame (0.1f);
 		Assert.Equal ("04 : 09 ", timer.TimerText.text);
 		Run (251f, 1f);
@@ -166,6 +168,11 @@ public class MenuTests : Scene
 		Assert.Equal ("04 : 59 ", timer.TimerText.text);
 		timer.gameObject.SendMessage ("OnApplicationPause", true);
 		Assert.InRange ((DateTime.Now - DateTime.FromBinary (long.Parse (PlayerPrefs.GetString ("Exit Time")))).TotalSeconds, 0, 5);
+		LeftSecondsAgo (650);
+		timer.gameObject.SendMessage ("OnApplicationFocus", true);
+		Assert.Equal (17, PlayerPrefs.GetInt ("stamina"));
+		timer.gameObject.SendMessage ("OnApplicationFocus", true);
+		Assert.Equal (17, PlayerPrefs.GetInt ("stamina"));
 		LeftSecondsAgo (1000);
 		timer.gameObject.SendMessage ("OnApplicationQuit");
 		Assert.InRange ((DateTime.Now - DateTime.FromBinary (long.Parse (PlayerPrefs.GetString ("Exit Time")))).TotalSeconds, 0, 5);
