@@ -20,6 +20,7 @@ public class EnemyRockBreaker : MonoBehaviour
     public bool fightingTemp;
     public Transform shootingPos;
     public Rigidbody2D BeamRockBreaker;
+    public float attackEnemy;
     public float hitCount;
     public float startHitCount = 1;
     public float hp;
@@ -148,6 +149,7 @@ public class EnemyRockBreaker : MonoBehaviour
         // total.
         yield return new WaitForSeconds(0.2f);
         Rigidbody2D beam = Instantiate(BeamRockBreaker, shootingPos.position, shootingPos.rotation);
+        beam.GetComponent<BeamEnemy>().attackEnemy = attackEnemy;
         yield return new WaitForSeconds(0.3f);
         hit = false;
         idle = true;

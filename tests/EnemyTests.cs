@@ -289,10 +289,10 @@ public class EnemyTests : Scene
 		breaker.SpineCharacter = Make<SkeletonAnimation> ("Spine", parent: enemy.gameObject);
 		breaker.shootingPos = Make ("ShootingPos", parent: enemy.gameObject).transform;
 		BeamEnemy beam = Part<BeamEnemy> ("RockBeam");
-		beam.attackEnemy = 10f;
 		beam.ExplosionRock = Prefab ("RockExplosion");
 		breaker.BeamRockBreaker = beam.gameObject.AddComponent<Rigidbody2D> ();
 		breaker.deadDelay = 1.5f;
+		breaker.attackEnemy = 10f;
 		PathFinderEnemyRockBreaker walker = enemy.gameObject.AddComponent<PathFinderEnemyRockBreaker> ();
 		walker.rockBreaker = walker.startPosLeft = true;
 		return breaker;
