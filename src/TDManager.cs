@@ -1357,7 +1357,7 @@ public class TDManager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
         GameObject tempPet = Instantiate(PetCommon[petNumb], FloorPositionPet.position, Quaternion.identity);
-        PetCommon[petNumb].transform.Find("RangeOfAttack").gameObject.SetActive(true);
+        tempPet.transform.Find("RangeOfAttack").gameObject.SetActive(true);
 
         // Uses the field floorNumber, which is 1-based, not the 0-based value kept in "Floor
         // Number". The same 1-based value is saved under the pet's own key.
@@ -2174,7 +2174,7 @@ public class TDManager : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
 
         GameObject tempPet = Instantiate(PetRare[petNumb], FloorPositionPet.position, Quaternion.identity);
-        PetRare[petNumb].transform.Find("RangeOfAttack").gameObject.SetActive(true);
+        tempPet.transform.Find("RangeOfAttack").gameObject.SetActive(true);
 
         tempPet.GetComponent<PetParameter>().floorNumb = floorNumber;
         PlayerPrefs.SetInt(tempPet.GetComponent<PetParameter>().keyFloorNumbPet, floorNumber);
@@ -2971,7 +2971,7 @@ public class TDManager : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
 
         GameObject tempPet = Instantiate(PetEpic[petNumb], FloorPositionPet.position, Quaternion.identity);
-        PetEpic[petNumb].transform.Find("RangeOfAttack").gameObject.SetActive(true);
+        tempPet.transform.Find("RangeOfAttack").gameObject.SetActive(true);
 
         tempPet.GetComponent<PetParameter>().floorNumb = floorNumber;
         PlayerPrefs.SetInt(tempPet.GetComponent<PetParameter>().keyFloorNumbPet, floorNumber);
@@ -3767,7 +3767,7 @@ public class TDManager : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
 
         GameObject tempPet = Instantiate(PetLegend[petNumb], FloorPositionPet.position, Quaternion.identity);
-        PetLegend[petNumb].transform.Find("RangeOfAttack").gameObject.SetActive(true);
+        tempPet.transform.Find("RangeOfAttack").gameObject.SetActive(true);
 
         tempPet.GetComponent<PetParameter>().floorNumb = floorNumber;
         PlayerPrefs.SetInt(tempPet.GetComponent<PetParameter>().keyFloorNumbPet, floorNumber);
@@ -4563,7 +4563,7 @@ public class TDManager : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
 
         GameObject tempPet = Instantiate(PetExclusive[petNumb], FloorPositionPet.position, Quaternion.identity);
-        PetExclusive[petNumb].transform.Find("RangeOfAttack").gameObject.SetActive(true);
+        tempPet.transform.Find("RangeOfAttack").gameObject.SetActive(true);
 
         tempPet.GetComponent<PetParameter>().floorNumb = floorNumber;
         PlayerPrefs.SetInt(tempPet.GetComponent<PetParameter>().keyFloorNumbPet, floorNumber);

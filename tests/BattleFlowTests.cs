@@ -32,13 +32,13 @@ public class BattleFlowTests : Scene
 		return enemy;
 	}
 
-	/// <summary>A pet prefab: range ring, edit canvas, PetParameter with its keys and a pet controller.</summary>
+	/// <summary>A pet prefab: hidden range ring, edit canvas, PetParameter with its keys and a pet controller.</summary>
 	static GameObject Pet (string name, int classPet)
 	{
 		GameObject pet = Prefab (name, "Pet");
 		pet.AddComponent<AudioSource> ();
 		pet.AddComponent<CircleCollider2D> ();
-		Make<Animator> ("RangeOfAttack", parent: pet);
+		Hidden ("RangeOfAttack", pet).AddComponent<Animator> ();
 		GameObject canvas = Make ("Canvas Pet", "Canvas Pet", pet);
 		Make<Image> ("ButtonRemove", parent: canvas).gameObject.AddComponent<Button> ();
 		GameObject levelUp = Make<Image> ("ButtonLevelUp", parent: canvas).gameObject;
@@ -149,6 +149,8 @@ public class BattleFlowTests : Scene
 		Run (0.3f);
 		GameObject pet = Find ("PetCommon1(Clone)");
 		Assert.Equal (new Vector3 (4, 0, 0), pet.transform.position);
+		Assert.True (pet.transform.Find ("RangeOfAttack").gameObject.activeSelf);
+		Assert.False (manager.PetCommon[0].transform.Find ("RangeOfAttack").gameObject.activeSelf);
 		Assert.Equal (1, PlayerPrefs.GetInt ("Pet Class Floor 3"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("Pet Number Floor 3"));
 		Assert.Equal (3, PlayerPrefs.GetInt ("PetCommon1 Floor"));
