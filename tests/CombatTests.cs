@@ -8,7 +8,7 @@ using Xunit;
 public class CombatTests : Scene
 {
 	/// <summary>Sets the named public fields that the component has, as the Inspector would.</summary>
-	static void Inspect (object component, params (string name, object value)[] fields)
+	internal static void Inspect (object component, params (string name, object value)[] fields)
 	{
 		foreach ((string name, object value) in fields) {
 			System.Reflection.FieldInfo field = component.GetType ().GetField (name);
@@ -19,7 +19,7 @@ public class CombatTests : Scene
 	/// <summary>A pet as its prefab holds it: controller, PetParameter, sound, trigger circle, Spine
 	/// child, a hidden "RangeOfAttack" ring, the turret aim with its shooting point, level and price
 	/// texts; its saved keys are named after it.</summary>
-	static T Pet<T> (string name, Vector3 position = default) where T : MonoBehaviour, new()
+	internal static T Pet<T> (string name, Vector3 position = default) where T : MonoBehaviour, new()
 	{
 		GameObject pet = Make (name, "Pet");
 		pet.transform.position = position;
@@ -68,7 +68,7 @@ public class CombatTests : Scene
 	}
 
 	/// <summary>An enemy as the spawner sets it: tagged "Enemy", a collider, its hp bar and texts.</summary>
-	static EnemyController Enemy (string name, Vector3 position = default)
+	internal static EnemyController Enemy (string name, Vector3 position = default)
 	{
 		GameObject TextPrefab (string prefabName, bool dropItem)
 		{
@@ -91,7 +91,7 @@ public class CombatTests : Scene
 	}
 
 	/// <summary>Two colliders meet: the engine tells both objects.</summary>
-	static void Meet (Component a, Component b, string message = "OnTriggerEnter2D")
+	internal static void Meet (Component a, Component b, string message = "OnTriggerEnter2D")
 	{
 		a.gameObject.SendMessage (message, b.GetComponent<Collider2D> ());
 		b.gameObject.SendMessage (message, a.GetComponent<Collider2D> ());
@@ -127,7 +127,7 @@ public class CombatTests : Scene
 	}
 
 	/// <summary>Runs frames of 0.1 s until found() holds, for at most limit seconds; gives the seconds run.</summary>
-	static float RunUntil (Func<bool> found, float limit)
+	internal static float RunUntil (Func<bool> found, float limit)
 	{
 		int frames = 0;
 		for (; !found () && frames < limit * 10 - 0.5f; frames++) EngineHost.RunFrame (0.1f);
@@ -325,7 +325,7 @@ public class CombatTests : Scene
 		Assert.Equal (220f, pet.AtkPower);
 	}
 
-	static T Totem<T> (string name, Vector3 position) where T : MonoBehaviour, new()
+	internal static T Totem<T> (string name, Vector3 position) where T : MonoBehaviour, new()
 	{
 		T totem = Pet<T> (name, position);
 		GameObject effect = Prefab (name + "Effect");
