@@ -26,6 +26,7 @@ public class EnemyController : MonoBehaviour
 
     public float speed;
     public float demage;
+    private float demageBuff;
 
     //UI
     public Image barFill;
@@ -155,6 +156,8 @@ public class EnemyController : MonoBehaviour
             buffDemage = true;
             if (buffDemageObject.GetComponent<BuffDemage>() != null)
             {
+                // Other hits overwrite demage, so the buff's own rate is taken back each frame.
+                demage = demageBuff;
                 if (demage > 0)
                 {
                     hp = hp - demage * Time.deltaTime;
@@ -204,8 +207,8 @@ public class EnemyController : MonoBehaviour
             if (!boss)
             {
                 skillBossBuffIncreaseSpeed = false;
-                speed = speed + 0.3f;
-                startSpeed = speed;
+                startSpeed = startSpeed + 0.3f;
+                speed = startSpeed;
                 //effect
                 BuffIncreaseSpeedEffect.SetActive(true);
             }
@@ -507,6 +510,7 @@ public class EnemyController : MonoBehaviour
             }
             buffDemageObject = other.gameObject;
             demage = other.GetComponent<BuffDemage>().atkBeam - (def + defIncrease);
+            demageBuff = demage;
             StartCoroutine(DropItemDelay());
         }
         // Only the source is recorded here. The percentage is read every frame in Update, and the

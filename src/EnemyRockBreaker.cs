@@ -66,6 +66,7 @@ public class EnemyRockBreaker : MonoBehaviour
                 idle = false;
                 hit = false;
                 fighting = false;
+                fightingTemp = false;
                 dead = true;
 
                 GetComponent<PathFinderEnemyRockBreaker>().stopMove = true;
@@ -148,9 +149,11 @@ public class EnemyRockBreaker : MonoBehaviour
         // The beam spawns 0.2 s into the Hit animation, and Idle returns 0.3 s later, 0.5 s in
         // total.
         yield return new WaitForSeconds(0.2f);
+        if (dead) yield break;
         Rigidbody2D beam = Instantiate(BeamRockBreaker, shootingPos.position, shootingPos.rotation);
         beam.GetComponent<BeamEnemy>().attackEnemy = attackEnemy;
         yield return new WaitForSeconds(0.3f);
+        if (dead) yield break;
         hit = false;
         idle = true;
     }

@@ -129,7 +129,7 @@ public class EnemyTests : Scene
 		ExplosionBuffDemage explosion = Part<ExplosionBuffDemage> ("ExplosionDemage");
 		explosion.BuffDemage = Part<BuffDemage> ("BuffDemage", "BuffDemage").gameObject;
 		explosion.destroyDellay = 0.5f;
-		BeamManager beam = Part<BeamManager> ("SkillBeam", "Beam");
+		BeamManager beam = Part<BeamManager> ("SkillBeam", "Beam"), plain = Part<BeamManager> ("PetBeam", "Beam");
 		beam.ExplosionBeam = explosion.gameObject;
 		EngineHost.RunFrame (0.1f);
 		// What a pet's PetAttackSkill sets on its skill shot.
@@ -149,9 +149,11 @@ public class EnemyTests : Scene
 		// 50 % of the attack, less the medium defence: 15 hp a second.
 		Assert.Equal (45f, enemy.hp, 1);
 		Assert.Equal (0.25f, burn.transform.position.y - enemy.transform.position.y, 3);
+		// A plain hit meanwhile (8 less 25 %) leaves the burn at its own rate.
+		Shoot (plain, enemy, 8f);
 		Run (1.5f);
 		Assert.True (burn == null);
-		Assert.InRange (enemy.hp, 28.4f, 30.1f);
+		Assert.InRange (enemy.hp, 22.4f, 24.1f);
 		float left = enemy.hp;
 		Run (1f);
 		Assert.Equal (left, enemy.hp);
@@ -384,6 +386,40 @@ public class EnemyTests : Scene
 		Assert.True (breaker.SpineCharacter.enabled);
 	}
 
+	[Fact]
+	public void RockBreaker_KilledMidFightStrikesNoMore ()
+	{
+		// Killed in its wind-up, after its shot left, or while frozen with its strike due (the thaw would resume the fight).
+		foreach (string when in new[] { "wind-up", "shot", "frozen" }) {
+			EngineHost.Clear ();
+			PlayerPrefs.SetInt ("Wave", 5);
+			ObstacleHpBar rock = Rock (-1f, 0f, Crossing (0f, 0f, Point ("A", 2f, 2f)));
+			EnemyRockBreaker breaker = RockBreaker (-2f, 0f);
+			EngineHost.RunFrame (0.1f);
+			Meet (breaker.gameObject, rock.gameObject);
+			if (when == "frozen") {
+				BuffFreeze ice = Part<BuffFreeze> ("Ice", "FreezeSkill", false);
+				ice.gameObject.AddComponent<Animator> ();
+				ice.buffCount = 0.5f;
+				ice.percentageBuff = 100f;
+				Meet (ice.gameObject, breaker.gameObject);
+				EngineHost.RunFrame (0.1f);
+				breaker.hitCount = 0f;
+			} else {
+				CombatTests.RunUntil (() => when == "shot" ? GameObject.Find ("RockBeam(Clone)") != null : breaker.hit, 2f);
+			}
+			breaker.GetComponent<EnemyController> ().hp = 0f;
+			int strikes = Strikes (rock, 0.1f);
+			bool deadOnly = true;
+			for (int frame = 0; frame < 13; frame++) {
+				strikes += Strikes (rock, 0.1f);
+				deadOnly &= breaker.SpineCharacter.AnimationName == "Dead";
+			}
+			Assert.Equal (when == "shot" ? 1 : 0, strikes);
+			Assert.True (deadOnly, when);
+		}
+	}
+
 	/// <summary>A pet on its floor that shoots beams (PetControllerIncreaseDemageAttack), its body a "PetBody" child.</summary>
 	static PetControllerIncreaseDemageAttack Pet (float x, float y)
 	{
@@ -502,7 +538,14 @@ public class EnemyTests : Scene
 		// 40 less the medium defence (10) and 30 % more of it: 27.
 		Shoot (beam, goblin, 40f);
 		Assert.Equal (63f, goblin.hp, 3);
+		// Halved by a flood when the speed skill comes: 0.3 on its own 0.5, and it keeps that after the flood.
+		BuffReduceSpeedWaterFlood flood = Part<BuffReduceSpeedWaterFlood> ("WaterFlood", "BuffReduceSpeed", false);
+		flood.percentageBuff = 50f;
+		Meet (flood.gameObject, goblin.gameObject);
 		Run (1f);
+		Assert.Equal (0.4f, goblin.speed, 3);
+		Object.Destroy (flood.gameObject);
+		Run (0.2f);
 		Assert.Equal (0.8f, goblin.speed, 3);
 		Assert.True (goblin.BuffIncreaseSpeedEffect.activeSelf);
 		Assert.Equal (0.5f, guard.GetComponent<EnemyController> ().speed);
