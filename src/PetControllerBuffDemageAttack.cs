@@ -293,13 +293,10 @@ public class PetControllerBuffDemageAttack : MonoBehaviour
                         // cek hp monster yg paling mendekati 1
                         for (int i = 0; i < enemiesInRadius.Count; i++)
                         {
-                            if (enemiesInRadius[i].GetComponent<EnemyController>().hp < hpEnemyMax)
+                            if (enemiesInRadius[i].gameObject != null && enemiesInRadius[i].GetComponent<EnemyController>().hp > 0 && enemiesInRadius[i].GetComponent<EnemyController>().hp <= hpEnemyMax)
                             {
+                                hpEnemyMax = enemiesInRadius[i].GetComponent<EnemyController>().hp;
                                 target = enemiesInRadius[i];
-                            }
-                            else
-                            {
-                                target = enemiesInRadius[0];
                             }
                         }
                     }
@@ -357,23 +354,21 @@ public class PetControllerBuffDemageAttack : MonoBehaviour
             // and attacks stop.
             if (enemiesInRadius.Count > 0)
             {
+                target = null;
                 // hp monster 1
                 for (int t = 0; t < enemiesInRadius.Count; t++)
                 {
-                    if (enemiesInRadius[t].GetComponent<EnemyController>().hp > 0)
+                    if (enemiesInRadius[t].gameObject != null && enemiesInRadius[t].GetComponent<EnemyController>().hp > 0)
                     {
                         hpEnemyMax = enemiesInRadius[t].GetComponent<EnemyController>().hp;
 
                         // cek hp monster yg paling mendekati 1
                         for (int i = 0; i < enemiesInRadius.Count; i++)
                         {
-                            if (enemiesInRadius[i].GetComponent<EnemyController>().hp < hpEnemyMax)
+                            if (enemiesInRadius[i].gameObject != null && enemiesInRadius[i].GetComponent<EnemyController>().hp > 0 && enemiesInRadius[i].GetComponent<EnemyController>().hp <= hpEnemyMax)
                             {
+                                hpEnemyMax = enemiesInRadius[i].GetComponent<EnemyController>().hp;
                                 target = enemiesInRadius[i];
-                            }
-                            else
-                            {
-                                target = enemiesInRadius[0];
                             }
                         }
                     }

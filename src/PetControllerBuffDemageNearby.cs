@@ -216,10 +216,11 @@ public class PetControllerBuffDemageNearby : MonoBehaviour
                     hpEnemyMax = enemiesInRadius[e].GetComponent<EnemyController>().hp;
                     for (int i = 0; i < enemiesInRadius.Count; i++)
                     {
-                        if (enemiesInRadius[i].GetComponent<EnemyController>().hp < hpEnemyMax)
+                        if (enemiesInRadius[i].gameObject!=null && enemiesInRadius[i].GetComponent<EnemyController>().hp > 0 && enemiesInRadius[i].GetComponent<EnemyController>().hp <= hpEnemyMax)
+                        {
+                            hpEnemyMax = enemiesInRadius[i].GetComponent<EnemyController>().hp;
                             target = enemiesInRadius[i];
-                        else
-                            target = enemiesInRadius[0];
+                        }
 
                     }
                 }
@@ -248,22 +249,19 @@ public class PetControllerBuffDemageNearby : MonoBehaviour
             enemiesInRadius.Remove(other.gameObject);
             if (enemiesInRadius.Count > 0)
             {
+                target = null;
                 for (int e = 0; e < enemiesInRadius.Count; e++)
                 {
-                    if ( enemiesInRadius[e].GetComponent<EnemyController>().hp > 0)
+                    if (enemiesInRadius[e].gameObject!=null && enemiesInRadius[e].GetComponent<EnemyController>().hp > 0)
                     {
                         hpEnemyMax = enemiesInRadius[e].GetComponent<EnemyController>().hp;
                         for (int i = 0; i < enemiesInRadius.Count; i++)
                         {
                             
-                            if (enemiesInRadius[i].GetComponent<EnemyController>().hp < hpEnemyMax)
+                            if (enemiesInRadius[i].gameObject!=null && enemiesInRadius[i].GetComponent<EnemyController>().hp > 0 && enemiesInRadius[i].GetComponent<EnemyController>().hp <= hpEnemyMax)
                             {
+                                hpEnemyMax = enemiesInRadius[i].GetComponent<EnemyController>().hp;
                                 target = enemiesInRadius[i];
-
-                            }
-                            else
-                            {
-                                target = enemiesInRadius[0];
                             }
                         }
                     }

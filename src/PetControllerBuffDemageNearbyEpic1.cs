@@ -315,13 +315,10 @@ public class PetControllerBuffDemageNearbyEpic1 : MonoBehaviour
                     hpEnemyMax = enemiesInRadius[i].GetComponent<EnemyController>().hp;
                     for (int e = 0; e < enemiesInRadius.Count; e++)
                     {
-                        if (enemiesInRadius[e].GetComponent<EnemyController>().hp < hpEnemyMax)
+                        if (enemiesInRadius[e].gameObject != null && enemiesInRadius[e].GetComponent<EnemyController>().hp > 0 && enemiesInRadius[e].GetComponent<EnemyController>().hp <= hpEnemyMax)
                         {
+                            hpEnemyMax = enemiesInRadius[e].GetComponent<EnemyController>().hp;
                             target = enemiesInRadius[e];
-                        }
-                        else
-                        {
-                            target = enemiesInRadius[0];
                         }
                     }
                 }
@@ -380,20 +377,18 @@ public class PetControllerBuffDemageNearbyEpic1 : MonoBehaviour
             enemiesInRadius.Remove(other.gameObject);
             if (enemiesInRadius.Count > 0)
             {
+                target = null;
                 for (int i = 0; i < enemiesInRadius.Count; i++)
                 {
-                    if (enemiesInRadius[i].GetComponent<EnemyController>().hp > 0)
+                    if (enemiesInRadius[i].gameObject != null && enemiesInRadius[i].GetComponent<EnemyController>().hp > 0)
                     {
                         hpEnemyMax = enemiesInRadius[i].GetComponent<EnemyController>().hp;
                         for (int e = 0; e < enemiesInRadius.Count; e++)
                         {
-                            if (enemiesInRadius[e].GetComponent<EnemyController>().hp < hpEnemyMax)
+                            if (enemiesInRadius[e].gameObject != null && enemiesInRadius[e].GetComponent<EnemyController>().hp > 0 && enemiesInRadius[e].GetComponent<EnemyController>().hp <= hpEnemyMax)
                             {
+                                hpEnemyMax = enemiesInRadius[e].GetComponent<EnemyController>().hp;
                                 target = enemiesInRadius[e];
-                            }
-                            else
-                            {
-                                target = enemiesInRadius[0];
                             }
                         }
                     }

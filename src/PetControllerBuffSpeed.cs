@@ -245,9 +245,8 @@ public class PetControllerBuffSpeed : MonoBehaviour {
 			}
 		}
 
-		// Reselects only when the current target has been destroyed. The inner loop keeps only its
-		// last comparison, so the pick is the last listed enemy if its hp is below the reference,
-		// and otherwise the first listed enemy.
+		// Reselects only when the current target has been destroyed. The pick is the living enemy
+		// with the lowest hp.
 		if (enemiesInRadius.Count > 0 && target == null)
 		{
 			for (int i = 0; i < enemiesInRadius.Count; i++)
@@ -257,11 +256,11 @@ public class PetControllerBuffSpeed : MonoBehaviour {
 					hpEnemyMax = enemiesInRadius[i].GetComponent<EnemyController>().hp;
 					for (int j = 0; j < enemiesInRadius.Count; j++)
 					{
-						if (enemiesInRadius[j].GetComponent<EnemyController>().hp < hpEnemyMax)
+						if (enemiesInRadius[j].gameObject != null && enemiesInRadius[j].GetComponent<EnemyController>().hp > 0 && enemiesInRadius[j].GetComponent<EnemyController>().hp <= hpEnemyMax)
 						{
+							hpEnemyMax = enemiesInRadius[j].GetComponent<EnemyController>().hp;
 							target = enemiesInRadius[j];
 						}
-						else {target = enemiesInRadius[0];}
 					}
 				}
 			}
@@ -305,18 +304,19 @@ public class PetControllerBuffSpeed : MonoBehaviour {
 
 			if (enemiesInRadius.Count > 0)
 			{
+				target = null;
 				for (int i = 0; i < enemiesInRadius.Count; i++)
 				{
-					if (enemiesInRadius[i].GetComponent<EnemyController>().hp > 0)
+					if (enemiesInRadius[i].gameObject != null && enemiesInRadius[i].GetComponent<EnemyController>().hp > 0)
 					{
 						hpEnemyMax = enemiesInRadius[i].GetComponent<EnemyController>().hp;
 						for (int j = 0; j < enemiesInRadius.Count; j++)
 						{
-							if (enemiesInRadius[j].GetComponent<EnemyController>().hp < hpEnemyMax)
+							if (enemiesInRadius[j].gameObject != null && enemiesInRadius[j].GetComponent<EnemyController>().hp > 0 && enemiesInRadius[j].GetComponent<EnemyController>().hp <= hpEnemyMax)
 							{
+								hpEnemyMax = enemiesInRadius[j].GetComponent<EnemyController>().hp;
 								target = enemiesInRadius[j];
 							}
-							else {target = enemiesInRadius[0];}
 						}
 					}
 				}

@@ -254,13 +254,10 @@ public class PetControllerBuffSpeedNearby : MonoBehaviour
                         hpEnemyMax = enemiesInRadius[i].GetComponent<EnemyController>().hp;
                         for (int j = 0; j < enemiesInRadius.Count; j++)
                         {
-                            if (enemiesInRadius[j].GetComponent<EnemyController>().hp < hpEnemyMax)
+                            if (enemiesInRadius[j].gameObject != null && enemiesInRadius[j].GetComponent<EnemyController>().hp > 0 && enemiesInRadius[j].GetComponent<EnemyController>().hp <= hpEnemyMax)
                             {
+                                hpEnemyMax = enemiesInRadius[j].GetComponent<EnemyController>().hp;
                                 target = (enemiesInRadius[j]);
-                            }
-                            else
-                            {
-                                target = enemiesInRadius[0];
                             }
                         }
                     }
@@ -315,20 +312,18 @@ public class PetControllerBuffSpeedNearby : MonoBehaviour
             enemiesInRadius.Remove(other.gameObject);
             if (enemiesInRadius.Count > 0)
             {
+                target = null;
                 for (int i = 0; i < enemiesInRadius.Count; i++)
                 {
-                    if (enemiesInRadius[i].GetComponent<EnemyController>().hp > 0)
+                    if (enemiesInRadius[i].gameObject != null && enemiesInRadius[i].GetComponent<EnemyController>().hp > 0)
                     {
                         hpEnemyMax = enemiesInRadius[i].GetComponent<EnemyController>().hp;
                         for (int j = 0; j < enemiesInRadius.Count; j++)
                         {
-                            if (enemiesInRadius[j].GetComponent<EnemyController>().hp < hpEnemyMax)
+                            if (enemiesInRadius[j].gameObject != null && enemiesInRadius[j].GetComponent<EnemyController>().hp > 0 && enemiesInRadius[j].GetComponent<EnemyController>().hp <= hpEnemyMax)
                             {
+                                hpEnemyMax = enemiesInRadius[j].GetComponent<EnemyController>().hp;
                                 target = (enemiesInRadius[j]);
-                            }
-                            else
-                            {
-                                target = enemiesInRadius[0];
                             }
                         }
                     }

@@ -265,13 +265,10 @@ public class PetControllerBuffSpeedNearbyLegend2 : MonoBehaviour
                     hpEnemyMax = enemiesInRadius[i].GetComponent<EnemyController>().hp;
                     for (int a = 0, t = enemiesInRadius.Count; a < t; a++)
                     {
-                        if (enemiesInRadius[a].GetComponent<EnemyController>().hp < hpEnemyMax)
+                        if (enemiesInRadius[a].gameObject != null && enemiesInRadius[a].GetComponent<EnemyController>().hp > 0 && enemiesInRadius[a].GetComponent<EnemyController>().hp <= hpEnemyMax)
                         {
+                            hpEnemyMax = enemiesInRadius[a].GetComponent<EnemyController>().hp;
                             target = enemiesInRadius[a];
-                        }
-                        else
-                        {
-                            target = enemiesInRadius[0];
                         }
                     }
                 }
@@ -330,20 +327,18 @@ public class PetControllerBuffSpeedNearbyLegend2 : MonoBehaviour
             // attacking.
             if (enemiesInRadius.Count > 0)
             {
+                target = null;
                 for (int i = 0, l = enemiesInRadius.Count; i < l; i++)
                 {
-                    if (enemiesInRadius[i].GetComponent<EnemyController>().hp > 0)
+                    if (enemiesInRadius[i].gameObject != null && enemiesInRadius[i].GetComponent<EnemyController>().hp > 0)
                     {
                         hpEnemyMax = enemiesInRadius[i].GetComponent<EnemyController>().hp;
                         for (int a = 0, t = enemiesInRadius.Count; a < t; a++)
                         {
-                            if (enemiesInRadius[a].GetComponent<EnemyController>().hp < hpEnemyMax)
+                            if (enemiesInRadius[a].gameObject != null && enemiesInRadius[a].GetComponent<EnemyController>().hp > 0 && enemiesInRadius[a].GetComponent<EnemyController>().hp <= hpEnemyMax)
                             {
+                                hpEnemyMax = enemiesInRadius[a].GetComponent<EnemyController>().hp;
                                 target = enemiesInRadius[a];
-                            }
-                            else
-                            {
-                                target = enemiesInRadius[0];
                             }
                         }
                     }

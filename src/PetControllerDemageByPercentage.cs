@@ -263,13 +263,10 @@ public class PetControllerDemageByPercentage : MonoBehaviour
                     hpEnemyMax = enemiesInRadius[i].GetComponent<EnemyController>().hp;
                     for (int j = 0; j < enemiesInRadius.Count; j++)
                     {
-                        if (enemiesInRadius[j].GetComponent<EnemyController>().hp < hpEnemyMax)
+                        if (enemiesInRadius[j].gameObject != null && enemiesInRadius[j].GetComponent<EnemyController>().hp > 0f && enemiesInRadius[j].GetComponent<EnemyController>().hp <= hpEnemyMax)
                         {
+                            hpEnemyMax = enemiesInRadius[j].GetComponent<EnemyController>().hp;
                             target = enemiesInRadius[j];
-                        }
-                        else
-                        {
-                            target = enemiesInRadius[0];
                         }
                     }
                 }
@@ -326,20 +323,18 @@ public class PetControllerDemageByPercentage : MonoBehaviour
             enemiesInRadius.Remove(other.gameObject);
             if (enemiesInRadius.Count > 0)
             {
+                target = null;
                 for (int i = 0; i < enemiesInRadius.Count; i++)
                 {
-                    if (enemiesInRadius[i].GetComponent<EnemyController>().hp > 0f)
+                    if (enemiesInRadius[i].gameObject != null && enemiesInRadius[i].GetComponent<EnemyController>().hp > 0f)
                     {
                         hpEnemyMax = enemiesInRadius[i].GetComponent<EnemyController>().hp;
                         for (int j = 0; j < enemiesInRadius.Count; j++)
                         {
-                            if (enemiesInRadius[j].GetComponent<EnemyController>().hp < hpEnemyMax)
+                            if (enemiesInRadius[j].gameObject != null && enemiesInRadius[j].GetComponent<EnemyController>().hp > 0f && enemiesInRadius[j].GetComponent<EnemyController>().hp <= hpEnemyMax)
                             {
+                                hpEnemyMax = enemiesInRadius[j].GetComponent<EnemyController>().hp;
                                 target = enemiesInRadius[j];
-                            }
-                            else
-                            {
-                                target = enemiesInRadius[0];
                             }
                         }
                     }
