@@ -161,6 +161,7 @@ public class SoundBGMManager : MonoBehaviour
             gamePlay = false;
             bossWave = false;
             towerSetting = false;
+            tutorial = false;
         }
 
         if (bgWin != null && !win)

@@ -108,6 +108,13 @@ public class MenuTests : Scene
 		Assert.Null (GameObject.Find ("BackgroundStart"));
 		Assert.False (bgm.enabled);
 		Assert.Same (manager.bgmSound[0], music.clip);
+		// Lost in the tutorial and played again: its music starts again.
+		SceneManager.LoadScene ("GameOver");
+		Run (0.3f);
+		Assert.Same (manager.bgmSound[2], music.clip);
+		SceneManager.LoadScene ("Gameplay1");
+		Run (0.2f);
+		Assert.Same (manager.bgmSound[0], music.clip);
 		PlayerPrefs.SetInt ("Tutorial", 16);
 		EngineHost.RunFrame (0.1f);
 		Assert.Same (manager.bgmSound[5], music.clip);
