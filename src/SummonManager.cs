@@ -104,8 +104,8 @@ public class SummonManager : MonoBehaviour
 		// first.
 		buttonSound = GetComponent<AudioSource>();
 
-		// Cached once when the screen first starts. Later tutorial changes are not seen by
-		// SummonCommonToEpic until the next Start.
+		// Read again by SummonCommonToEpic, since the screen stays in the scene while the tutorial
+		// moves on.
 		tutorial = PlayerPrefs.GetInt("Tutorial");
 	}
 
@@ -276,7 +276,12 @@ public class SummonManager : MonoBehaviour
 		buttonSound.Play();
 
 		// The summon count is stored before SummonCommonToEpic runs, because its tutorial and
-		// third-summon checks read summonCount. A missing key counts as a first summon.
+		// third-summon checks read summonCount. A missing key counts as a first summon. A tap
+		// without enough crystals counts nothing.
+		if (PlayerPrefs.GetFloat("Crystal") < crystalSummonPice)
+		{
+			return;
+		}
 		if (PlayerPrefs.HasKey("SummonCount"))
 		{
 			summonCount = PlayerPrefs.GetInt("SummonCount");
@@ -318,6 +323,7 @@ public class SummonManager : MonoBehaviour
 	void SummonCommonToEpic()
 	{
 		//Create Pet
+		tutorial = PlayerPrefs.GetInt("Tutorial");
 
 		if (tutorial == 1 && summonCount == 1)
 		{
@@ -344,9 +350,8 @@ public class SummonManager : MonoBehaviour
 		{
 			ClassImage.GetComponent<Image>().sprite = classImageSprite[0];
 
-			// The tutorial flag is read once in Start. While it stays 1 or 10, every common result
-			// gives the same pet. The counters for other rarities are then not cleared in this
-			// branch.
+			// While the tutorial step is 1 or 10, every common result gives the same pet. The
+			// counters for other rarities are then not cleared in this branch.
 			if (tutorial == 1)
 			{
 				commonPetNumb = 1;
@@ -2224,7 +2229,9 @@ public class SummonManager : MonoBehaviour
 		}
 		else if (gradePet < gradeMax && gradeDecrease == false)
 		{
-			BarCountGradePoinText.text = gradePoin + "/" + gradeMaxPoin;
+			// The summon that fills the bar has already raised gradeMaxPoin, so it shows its points
+			// over themselves, e.g. 2/2.
+			BarCountGradePoinText.text = gradePoin + "/" + (countGradePoin == 1 ? gradePoin : gradeMaxPoin);
 		}
 
 		// The three stars share one sprite per band of three grades. The band sprite is the one at

@@ -254,6 +254,7 @@ public class SummonTests : Scene
 		Assert.Same (summon.StarGradePetSprite[0], summon.StarGradePet.GetComponent<SpriteRenderer> ().sprite);
 		Run (1.6f);
 		Assert.Equal (1f, summon.BarGradeFill.fillAmount);
+		Assert.Equal ("2/2", summon.BarCountGradePoinText.text);
 		Assert.Contains ("isStarGrade2", summon.StarGradePetIncrease.GetComponent<Animator> ().triggers);
 		Assert.False (summon.StarGradePet.activeSelf);
 		Run (1.4f);
@@ -296,6 +297,7 @@ public class SummonTests : Scene
 		Assert.Equal (1f, PlayerPrefs.GetFloat ("Summon10Pet"));
 		Assert.False (summon.PanelSummonEffect.activeSelf);
 		Assert.Equal ("Rare pet 6", summon.petNameText.text);
+		Assert.Equal (3, PlayerPrefs.GetInt ("SummonCount"));
 	}
 
 	[Fact]
@@ -334,6 +336,16 @@ public class SummonTests : Scene
 		Run (0.6f);
 		Assert.Equal (13, PlayerPrefs.GetInt ("Tutorial"));
 		Assert.Equal (0f, PlayerPrefs.GetFloat ("Crystal"));
+
+		// The tutorial over and the third (rare) summon past, the same screen summons any common pet again.
+		PlayerPrefs.SetInt ("Tutorial", 16);
+		PlayerPrefs.SetInt ("SummonCount", 3);
+		PlayerPrefs.SetFloat ("Crystal", 10f);
+		OpenByTree (summon);
+		Random.InitState (1);
+		summon.ButtonSummonCommonToEpic ();
+		Assert.Same (summon.classImageSprite[0], summon.ClassImage.sprite);
+		Assert.NotEqual ("Common pet 2", summon.petNameText.text);
 	}
 
 	[Fact]
