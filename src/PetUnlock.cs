@@ -43,7 +43,10 @@ public class PetUnlock : MonoBehaviour
             // 1 means the pet is already placed, so the use button is hidden; 0 shows it.
             petOnFloor = PlayerPrefs.GetInt(keyPetOnFloor);
             if(petOnFloor == 1){
-                ButtonUse.SetActive(false);
+                if(ButtonUse != null)
+                {
+                    ButtonUse.SetActive(false);
+                }
             }else if(petOnFloor == 0){
                 if(ButtonUse != null)
                 {

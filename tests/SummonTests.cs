@@ -541,6 +541,14 @@ public class SummonTests : Scene
 		PlayerPrefs.SetInt ("LegendPet2OnFloor", 1);
 		EngineHost.RunFrame (0.1f);
 		Assert.False (unlock.ButtonIconLock.activeSelf || unlock.ButtonUse.activeSelf);
+		// An icon with no use button, its pet unlocked and placed, runs without a script error.
+		unlock.ButtonUse = null;
+		System.IO.TextWriter console = System.Console.Error;
+		System.IO.StringWriter errors = new System.IO.StringWriter ();
+		System.Console.SetError (errors);
+		EngineHost.RunFrame (0.1f);
+		System.Console.SetError (console);
+		Assert.Equal ("", errors.ToString ());
 
 		StatusBoard board = Board ();
 		foreach ((float speed, string shown) in new[] { (0f, "-"), (1.5f, "Fast"), (2.5f, "Slow"), (2.6f, "Very Slow") }) {
