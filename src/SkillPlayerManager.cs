@@ -252,9 +252,8 @@ public class SkillPlayerManager : MonoBehaviour {
             }
         }
         
-        // Buttons need strictly more mana than the cost, while the tap handlers accept an exact
-        // match, so at mana equal to cost the button is disabled.
-        if (barMp > freezeSkillCost) //mana is enough
+        // Like the tap handlers, a button is on once the mana covers its cost.
+        if (barMp >= freezeSkillCost) //mana is enough
         {
             ButtonSkillFreeze.GetComponent<Button>().interactable = true;
         }
@@ -263,7 +262,7 @@ public class SkillPlayerManager : MonoBehaviour {
             ButtonSkillFreeze.GetComponent<Button>().interactable = false;
         }
 
-        if (barMp > lightningSkillCost) //mana is enough
+        if (barMp >= lightningSkillCost) //mana is enough
         {
             ButtonSkillLightning.GetComponent<Button>().interactable = true;
         }
@@ -272,7 +271,7 @@ public class SkillPlayerManager : MonoBehaviour {
             ButtonSkillLightning.GetComponent<Button>().interactable = false;
         }
 
-        if (barMp > meteorSkillCost) //mana is enough
+        if (barMp >= meteorSkillCost) //mana is enough
         {
             ButtonSkillMeteor.GetComponent<Button>().interactable = true;
         }

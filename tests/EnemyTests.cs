@@ -653,10 +653,12 @@ public class EnemyTests : Scene
 	[Fact]
 	public void PlayerSkills_RefillOnlyInBattleAndOneArmedAtATime ()
 	{
-		PlayerPrefs.SetFloat ("BarMp", 6f);
+		PlayerPrefs.SetFloat ("BarMp", 5f);
 		SkillPlayerManager skills = SkillBar ();
 		Run (1f);
-		Assert.Equal (6f, PlayerPrefs.GetFloat ("BarMp"));
+		Assert.Equal (5f, PlayerPrefs.GetFloat ("BarMp"));
+		// Mana of exactly the freeze cost turns its button on.
+		Assert.True (skills.ButtonSkillFreeze.GetComponent<Button> ().interactable);
 		skills.MeteorSkill ();
 		EngineHost.RunFrame (0.1f);
 		Assert.Same (skills.ButtonSpriteMeteor[0], skills.ButtonSkillMeteor.GetComponent<Image> ().sprite);
@@ -672,7 +674,7 @@ public class EnemyTests : Scene
 		EngineHost.RunFrame (0.1f);
 		Assert.Null (GameObject.Find ("FreezeSkill(Clone)"));
 		PlayerPrefs.SetInt ("Battle", 1);
-		Run (15f);
+		Run (17f);
 		Assert.InRange (PlayerPrefs.GetFloat ("BarMp"), 10f, 10.03f);
 		Assert.Equal (1f, skills.BarMpFill.fillAmount);
 	}
