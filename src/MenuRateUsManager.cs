@@ -134,8 +134,6 @@ public class MenuRateUsManager : MonoBehaviour
         TreeGem.GetComponent<Collider2D>().enabled = true;
         ButtonMenu.GetComponent<Button>().enabled = true;
         ButtonSettingOpen.GetComponent<Button>().enabled = true;
-        // ButtonAchievement is enabled here but never disabled when pausing, so this only matters
-        // if something else disabled it.
         ButtonAchievement.GetComponent<Button>().enabled = true;
 
         // Searches by tag again instead of reusing the array from the pause, so it also covers
@@ -239,6 +237,7 @@ public class MenuRateUsManager : MonoBehaviour
         TreeGem.GetComponent<Collider2D>().enabled = false;
         ButtonMenu.GetComponent<Button>().enabled = false;
         ButtonSettingOpen.GetComponent<Button>().enabled = false;
+        ButtonAchievement.GetComponent<Button>().enabled = false;
 
         // Finding by tag only sees active objects, so anything inactive now is not touched by
         // either pass.

@@ -535,6 +535,7 @@ public class MenuTests : Scene
 		MenuRateUsManager rateUs = RateUs ();
 		EngineHost.RunFrame (0.1f);
 		AssertFieldRuns (enemy, false);
+		Assert.False (GameObject.Find ("ButtonAchievements").GetComponent<Button> ().enabled);
 		rateUs.ButtonRateStar5 ();
 		Assert.All (rateUs.ButtonStarOn, star => Assert.True (star.activeSelf));
 		Assert.Equal ("Thank you!", rateUs.textMessage[1].text);
