@@ -21,8 +21,8 @@ public class NoConnectionManager : MonoBehaviour
     }
     public void ButtonClose()
     {
-        buttonSound.Play();
-        // Playing a sound from the object being deactivated here is cut off immediately.
+        // Played from its own object, since this one is deactivated at once.
+        AudioSource.PlayClipAtPoint(buttonSound.clip, Camera.main.transform.position);
         gameObject.SetActive(false);
         Time.timeScale = 1;
     }

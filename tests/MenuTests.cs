@@ -579,14 +579,17 @@ public class MenuTests : Scene
 	[Fact]
 	public void J11_NoConnection ()
 	{
+		Make<Camera> ("Main Camera", "MainCamera");
 		NoConnectionManager notice = Make<NoConnectionManager> ("PopUpNoConnection");
-		notice.gameObject.AddComponent<AudioSource> ();
+		AudioClip click = notice.gameObject.AddComponent<AudioSource> ().clip = new AudioClip ();
 		EngineHost.RunFrame (0.1f);
 		Assert.Equal (0f, Time.timeScale);
 		EngineHost.RunFrame (0.1f);
 		Assert.Equal (0f, Time.deltaTime);
 		notice.ButtonClose ();
-		Assert.True (notice.GetComponent<AudioSource> ().isPlaying);
+		// The click plays on from an object of its own, which the closing does not stop.
+		AudioSource sound = GameObject.Find ("One shot audio").GetComponent<AudioSource> ();
+		Assert.True (sound.isPlaying && sound.clip == click);
 		Assert.False (notice.gameObject.activeSelf);
 		Assert.Equal (1f, Time.timeScale);
 	}

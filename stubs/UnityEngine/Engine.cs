@@ -93,6 +93,16 @@ namespace UnityEngine
 
 		public void Play () { isPlaying = true; }
 		public void Stop () { isPlaying = false; }
+
+		/// <summary>Plays the clip from a new "One shot audio" object at the point (kept: nothing times the clip here).</summary>
+		public static void PlayClipAtPoint (AudioClip clip, Vector3 position)
+		{
+			GameObject shot = new GameObject ("One shot audio");
+			shot.transform.position = position;
+			AudioSource source = shot.AddComponent<AudioSource> ();
+			source.clip = clip;
+			source.Play ();
+		}
 	}
 
 	public struct AnimatorStateInfo
