@@ -176,6 +176,8 @@ public class ButtonIconPetTotem : MonoBehaviour
     {
       levelCurrently = levelPet;
       levelPetBonusPercentage = (levelCurrently - 1) * lvUpPercentageBuffSpeed;
+      // The grade bonus below is taken again with the new level bonus.
+      gradePetTemp = 0;
     }
     if (gradePetTemp != gradePet)
     {

@@ -712,6 +712,8 @@ public class PetControllerBuffDemageAttack : MonoBehaviour
             levelCurrently = level;
             // Level 1 gives no bonus. Example: level 4 with lvUpAtkPower 5 gives 15.
             levelPetBonusAttack = (levelCurrently - 1) * lvUpAtkPower;
+            // The grade and boost bonuses below are taken again with the new level bonus.
+            gradePet = percentageMonsterAttackBoost = percentageMonsterAttackBoostWithGem = 0;
         }
 
         gradePetTemp = this.GetComponent<PetParameter>().gradePet; //cek grade pet
@@ -774,12 +776,17 @@ public class PetControllerBuffDemageAttack : MonoBehaviour
 
         //bonus skill boost attack
         attackBoost = PlayerPrefs.GetFloat("AttackBoostBuff"); //cek buff attack boost
-        // Set once, at 50% of base plus level. Nothing in this class resets it.
+        // Set once, at 50% of base plus level, and cleared when the stored value drops to 0.
         if (attackBoost > 0 && buffAttackBoost == false)
         {
             buffAttackBoost = true;
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
             bonusBuffAttackBoost = ((AtkPower + levelPetBonusAttack) * 50f / 100f);
+        }
+        else if (attackBoost <= 0)
+        {
+            buffAttackBoost = false;
+            bonusBuffAttackBoost = 0;
         }
 
         //bonus buff attack boost totem
@@ -787,6 +794,10 @@ public class PetControllerBuffDemageAttack : MonoBehaviour
         {
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
             bonusBuffAttackBoostTotem = ((AtkPower + levelPetBonusAttack) * this.GetComponent<PetParameter>().percentageBuffBoostAttack / 100f);
+        }
+        else
+        {
+            bonusBuffAttackBoostTotem = 0;
         }
 
         //total damage all bonus bonus
@@ -805,6 +816,10 @@ public class PetControllerBuffDemageAttack : MonoBehaviour
             // Shortens the interval by a percentage of the unbuffed value. Example: 2 s with 25%
             // gives 1.5 s.
             attackSpeed = attackSpeedUpTemp - ((attackSpeedUpTemp * this.GetComponent<PetParameter>().percentageBuffAttackSpeed) / 100);
+        }
+        else
+        {
+            attackSpeed = attackSpeedUpTemp;
         }
     }
 }

@@ -763,6 +763,8 @@ public class PetControllerBuffDemageNearbyEpic1 : MonoBehaviour
             levelCurrently = level;
             // Level 1 adds nothing. Level 5 with lvUpAtkPower 10 adds 40.
             levelPetBonusAttack = (levelCurrently - 1) * lvUpAtkPower;
+            // The grade and boost bonuses below are taken again with the new level bonus.
+            gradePet = percentageMonsterAttackBoost = percentageMonsterAttackBoostWithGem = 0;
         }
 
         //bonus attack for pet garde pet
@@ -774,8 +776,7 @@ public class PetControllerBuffDemageNearbyEpic1 : MonoBehaviour
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
             gradePet = gradePetTemp;
             // Each grade above 1 adds 50% of base plus level bonus: grade 1 adds 0 and grade 3
-            // adds 100%. This runs only when the grade changes, so a later level-up does not
-            // update this bonus.
+            // adds 100%. This runs when the grade or the level changes.
             gradePetBonusAttack = ((levelPetBonusAttack + AtkPower) * (((gradePet - 1) * 50) / 100));
         }
 
@@ -835,6 +836,11 @@ public class PetControllerBuffDemageNearbyEpic1 : MonoBehaviour
             // 0.
             bonusBuffAttackBoost = (((AtkPower + levelPetBonusAttack) * 50) / 100);
         }
+        else if (attackBoost <= 0)
+        {
+            buffAttackBoost = false;
+            bonusBuffAttackBoost = 0;
+        }
 
         //bonus totem attack boost
         if (GetComponent<PetParameter>().buffBoostAttack == true)
@@ -843,6 +849,10 @@ public class PetControllerBuffDemageNearbyEpic1 : MonoBehaviour
             // While the totem buff is on, this is recomputed every frame from the PetParameter
             // percentage.
             bonusBuffAttackBoostTotem = (((AtkPower + levelPetBonusAttack) * GetComponent<PetParameter>().percentageBuffBoostAttack) / 100);
+        }
+        else
+        {
+            bonusBuffAttackBoostTotem = 0;
         }
 
         // The saved key holds only the base power, never the total, so AtkPower is rebuilt from it
@@ -862,6 +872,10 @@ public class PetControllerBuffDemageNearbyEpic1 : MonoBehaviour
             // frame, so the cut is not applied again and again.
             attackSpeed = attackSpeedUpTemp - ((attackSpeedUpTemp * GetComponent<PetParameter>().percentageBuffAttackSpeed) / 100);
 
+        }
+        else
+        {
+            attackSpeed = attackSpeedUpTemp;
         }
     }
 }

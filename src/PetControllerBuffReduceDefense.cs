@@ -789,6 +789,8 @@ public class PetControllerBuffReduceDefense : MonoBehaviour
             // Level 1 adds nothing; each level above it adds lvUpAtkPower. levelCurrently starts
             // at 0, so the first call always runs this.
             levelPetBonusAttack = (levelCurrently-1) * lvUpAtkPower;
+            // The grade and boost bonuses below are taken again with the new level bonus.
+            gradePet = percentageMonsterAttackBoost = percentageMonsterAttackBoostWithGem = 0;
 
         }
 
@@ -804,8 +806,7 @@ public class PetControllerBuffReduceDefense : MonoBehaviour
 
             // Grade adds 50% of (base + level bonus) for each grade above 1, so grade 1 adds
             // nothing. With base 10 and level bonus 4, grade 3 gives 14 * 100 / 100 = 14. It is
-            // recomputed only when the grade changes, using the level bonus current at that
-            // moment.
+            // recomputed when the grade or the level changes.
             gradePetBonusAttack = ((levelPetBonusAttack + AtkPower) * ((gradePet-1) * 50) / 100);
         }
 
@@ -869,6 +870,11 @@ public class PetControllerBuffReduceDefense : MonoBehaviour
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
             bonusBuffAttackBoost = ((AtkPower + levelPetBonusAttack) * 50)/100;
         }
+        else if (attackBoost <= 0)
+        {
+            buffAttackBoost = false;
+            bonusBuffAttackBoost = 0;
+        }
 
         // The totem percentage is recomputed every frame while the flag is on.
         if(GetComponent<PetParameter>().buffBoostAttack)
@@ -876,6 +882,10 @@ public class PetControllerBuffReduceDefense : MonoBehaviour
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
 
             bonusBuffAttackBoostTotem = ((AtkPower + levelPetBonusAttack) * GetComponent<PetParameter>().percentageBuffBoostAttack)/100;
+        }
+        else
+        {
+            bonusBuffAttackBoostTotem = 0;
         }
 
         // Reload the stored base first, so the sum below starts from the base and not from last
@@ -897,6 +907,10 @@ public class PetControllerBuffReduceDefense : MonoBehaviour
             // unbuffed value and does not stack frame after frame. For example, 2 s with 25% gives
             // 1.5 s.
             attackSpeed = attackSpeedUpTemp - attackSpeedUpTemp*GetComponent<PetParameter>().percentageBuffAttackSpeed/100;
+        }
+        else
+        {
+            attackSpeed = attackSpeedUpTemp;
         }
     }
 }

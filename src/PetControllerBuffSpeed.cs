@@ -695,6 +695,8 @@ public class PetControllerBuffSpeed : MonoBehaviour {
 			levelCurrently = level;
 			// Level 1 gives no bonus. Level 3 with lvUpAtkPower 10 adds 20.
 			levelPetBonusAttack = (levelCurrently-1) * lvUpAtkPower;
+			// The grade and boost bonuses below are taken again with the new level bonus.
+			gradePet = percentageMonsterAttackBoost = percentageMonsterAttackBoostWithGem = 0;
 		}
 
 		gradePetTemp = GetComponent<PetParameter> ().gradePet;
@@ -705,7 +707,7 @@ public class PetControllerBuffSpeed : MonoBehaviour {
 			gradePet = gradePetTemp;
 			// Grade 1 adds nothing, and each grade above it adds 50% of base plus level bonus. For
 			// example, base 100, level bonus 20 and grade 3 give 120 * 100 / 100 = 120. This is
-			// recomputed only when the grade changes.
+			// recomputed when the grade or the level changes.
 			gradePetBonusAttack = ((levelPetBonusAttack + AtkPower) * ((gradePet-1) * 50) / 100);
 		}
 
@@ -758,6 +760,11 @@ public class PetControllerBuffSpeed : MonoBehaviour {
 			// seen.
 			bonusBuffAttackBoost = ((AtkPower + levelPetBonusAttack)* 50f/100f);
 		}
+		else if (attackBoost <= 0)
+		{
+			buffAttackBoost = false;
+			bonusBuffAttackBoost = 0;
+		}
 
 		if (GetComponent<PetParameter> ().buffBoostAttack) // Buff Up Attack From Totem
 		{
@@ -765,6 +772,10 @@ public class PetControllerBuffSpeed : MonoBehaviour {
 			// Recomputed every frame while the totem buff is on, so a change in its percentage
 			// takes effect at once.
 			bonusBuffAttackBoostTotem = ((AtkPower + levelPetBonusAttack) * GetComponent<PetParameter> ().percentageBuffBoostAttack) / 100f;
+		}
+		else
+		{
+			bonusBuffAttackBoostTotem = 0;
 		}
 
 		// Reset to the stored base before summing, so the bonuses are added once per frame instead
@@ -781,6 +792,10 @@ public class PetControllerBuffSpeed : MonoBehaviour {
 			// Worked from the interval saved in Start, so repeated frames don't compound.
 			// attackSpeed is seconds between shots: 2 s with 25% becomes 1.5 s.
 			attackSpeed = attackSpeedUpTemp - ((attackSpeedUpTemp * GetComponent<PetParameter> ().percentageBuffAttackSpeed)/100);
+		}
+		else
+		{
+			attackSpeed = attackSpeedUpTemp;
 		}
 	}
 }

@@ -724,6 +724,8 @@ public class PetControllerBuffSpeedNearby : MonoBehaviour
             // when level differs from levelCurrently, so a purchase in ButtonLevelUp takes effect
             // on the next frame.
             levelPetBonusAttack = (levelCurrently - 1) * lvUpAtkPower;
+            // The grade and boost bonuses below are taken again with the new level bonus.
+            gradePet = percentageMonsterAttackBoost = percentageMonsterAttackBoostWithGem = 0;
         }
         gradePetTemp = GetComponent<PetParameter>().gradePet;
         if (gradePetTemp != gradePet)
@@ -733,8 +735,8 @@ public class PetControllerBuffSpeedNearby : MonoBehaviour
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
             gradePet = gradePetTemp;
             // Grade adds 50% per grade above 1: grade 1 adds nothing, and grade 3 doubles base
-            // plus level bonus. This is recalculated only when the grade read from PetParameter
-            // changes.
+            // plus level bonus. This is recalculated when the grade read from PetParameter
+            // or the level changes.
             gradePetBonusAttack = (levelPetBonusAttack + AtkPower) * ((gradePet - 1) * 50) / 100;
         }
 
@@ -755,8 +757,8 @@ public class PetControllerBuffSpeedNearby : MonoBehaviour
         }
 
         percentageMonsterAttackBoostTemp = PlayerPrefs.GetFloat("PercentageMonsterAttackBoost");
-        // The bonus is recalculated only when the stored percentage changes. For example, 20 on
-        // base 10 plus a level bonus of 5 gives 3.
+        // The bonus is recalculated when the stored percentage or the level changes. For example,
+        // 20 on base 10 plus a level bonus of 5 gives 3.
         if (percentageMonsterAttackBoostTemp != percentageMonsterAttackBoost)
         {
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
@@ -791,6 +793,11 @@ public class PetControllerBuffSpeedNearby : MonoBehaviour
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
             bonusBuffAttackBoost = (AtkPower + levelPetBonusAttack) * 50 / 100;
         }
+        else if (attackBoost <= 0)
+        {
+            buffAttackBoost = false;
+            bonusBuffAttackBoost = 0;
+        }
 
         // Unlike the latched bonuses, this one is recomputed every frame while PetParameter
         // reports the buff.
@@ -798,6 +805,10 @@ public class PetControllerBuffSpeedNearby : MonoBehaviour
         {
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
             bonusBuffAttackBoostTotem = (AtkPower + levelPetBonusAttack) * GetComponent<PetParameter>().percentageBuffBoostAttack / 100;
+        }
+        else
+        {
+            bonusBuffAttackBoostTotem = 0;
         }
 
         // AtkPower still holds last frame's boosted total, so it is reset to the stored base
@@ -815,6 +826,10 @@ public class PetControllerBuffSpeedNearby : MonoBehaviour
             // attackSpeed is the interval between shots, so the buff shortens it from the unbuffed
             // value saved in Start: 2 s with 25% becomes 1.5 s.
             attackSpeed = attackSpeedUpTemp - attackSpeedUpTemp * GetComponent<PetParameter>().percentageBuffAttackSpeed / 100;
+        }
+        else
+        {
+            attackSpeed = attackSpeedUpTemp;
         }
     }
 }

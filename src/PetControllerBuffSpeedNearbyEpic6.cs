@@ -663,6 +663,8 @@ public class PetControllerBuffSpeedNearbyEpic6 : MonoBehaviour
             // Level 1 gives no bonus. For example, with level 3 and lvUpAtkPower 2, the bonus is
             // (3 - 1) * 2 = 4.
             levelPetBonusAttack = (levelCurrently - 1) * lvUpAtkPower;
+            // The grade and boost bonuses below are taken again with the new level bonus.
+            gradePet = percentageMonsterAttackBoost = percentageMonsterAttackBoostWithGem = 0;
         }
 
         gradePetTemp = GetComponent<PetParameter>().gradePet;
@@ -691,8 +693,8 @@ public class PetControllerBuffSpeedNearbyEpic6 : MonoBehaviour
         }
 
         percentageMonsterAttackBoostTemp = PlayerPrefs.GetFloat("PercentageMonsterAttackBoost");
-        // These boost bonuses are recomputed only when the stored percentage changes. A percentage
-        // of 0 gives a bonus of 0.
+        // These boost bonuses are recomputed when the stored percentage or the level changes. A
+        // percentage of 0 gives a bonus of 0.
         if (percentageMonsterAttackBoostTemp != percentageMonsterAttackBoost)
         {
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
@@ -727,6 +729,11 @@ public class PetControllerBuffSpeedNearbyEpic6 : MonoBehaviour
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
             bonusBuffAttackBoost = (((AtkPower + levelPetBonusAttack) * 50) / 100);
         }
+        else if (attackBoost <= 0)
+        {
+            buffAttackBoost = false;
+            bonusBuffAttackBoost = 0;
+        }
 
         // This bonus is recomputed every frame while the buff is on, so a changing percentage is
         // picked up right away.
@@ -734,6 +741,10 @@ public class PetControllerBuffSpeedNearbyEpic6 : MonoBehaviour
         {
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
             bonusBuffAttackBoostTotem = (((AtkPower + levelPetBonusAttack) * GetComponent<PetParameter>().percentageBuffBoostAttack) / 100);
+        }
+        else
+        {
+            bonusBuffAttackBoostTotem = 0;
         }
 
         // Reloading the base first is what keeps this sum from growing every frame. Adding to the
@@ -752,6 +763,10 @@ public class PetControllerBuffSpeedNearbyEpic6 : MonoBehaviour
         if (GetComponent<PetParameter>().buffAttackSpeedUp)
         {
             attackSpeed = attackSpeedUpTemp - (((attackSpeedUpTemp) * GetComponent<PetParameter>().percentageBuffAttackSpeed) / 100);
+        }
+        else
+        {
+            attackSpeed = attackSpeedUpTemp;
         }
     }
 

@@ -667,6 +667,8 @@ public class PetControllerBuffSpeedNearbyLegend2 : MonoBehaviour
             levelCurrently = (int)level;
 
             levelPetBonusAttack = (levelCurrently - 1) * lvUpAtkPower;
+            // The grade and boost bonuses below are taken again with the new level bonus.
+            gradePet = percentageMonsterAttackBoost = percentageMonsterAttackBoostWithGem = 0;
         }
 
         gradePetTemp = GetComponent<PetParameter>().gradePet;
@@ -676,8 +678,8 @@ public class PetControllerBuffSpeedNearbyLegend2 : MonoBehaviour
             // level bonus, not to an already boosted AtkPower.
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
             gradePet = gradePetTemp;
-            // Recomputed only when the grade changes. Each grade above 1 adds 50 %, e.g. base 100,
-            // level bonus 40, grade 3 gives 140.
+            // Recomputed when the grade or the level changes. Each grade above 1 adds 50 %, e.g. base
+            // 100, level bonus 40, grade 3 gives 140.
             gradePetBonusAttack = (levelPetBonusAttack + AtkPower) * ((gradePet - 1) * 50) / 100;
         }
 
@@ -731,6 +733,11 @@ public class PetControllerBuffSpeedNearbyLegend2 : MonoBehaviour
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
             bonusBuffAttackBoost = (AtkPower + levelPetBonusAttack) * 50 / 100;
         }
+        else if (attackBoost <= 0)
+        {
+            buffAttackBoost = false;
+            bonusBuffAttackBoost = 0;
+        }
 
         // Recomputed on every frame while the totem buff is on, so it follows percentage changes
         // at once.
@@ -738,6 +745,10 @@ public class PetControllerBuffSpeedNearbyLegend2 : MonoBehaviour
         {
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
             bonusBuffAttackBoostTotem = (AtkPower + levelPetBonusAttack) * GetComponent<PetParameter>().percentageBuffBoostAttack / 100;
+        }
+        else
+        {
+            bonusBuffAttackBoostTotem = 0;
         }
 
         AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
@@ -752,6 +763,10 @@ public class PetControllerBuffSpeedNearbyLegend2 : MonoBehaviour
             // Cuts the interval by a percentage of the unbuffed value, e.g. 2 s at 25 % gives 1.5
             // s.
             attackSpeed = attackSpeedUpTemp - attackSpeedUpTemp * GetComponent<PetParameter>().percentageBuffAttackSpeed / 100;
+        }
+        else
+        {
+            attackSpeed = attackSpeedUpTemp;
         }
     }
 }

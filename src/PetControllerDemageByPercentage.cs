@@ -603,6 +603,8 @@ public class PetControllerDemageByPercentage : MonoBehaviour
         {
             levelCurrently = level;
             levelPetBonusAttack = (levelCurrently - 1) * lvUpAtkPower;
+            // The boost bonuses below are taken again with the new level bonus.
+            percentageMonsterAttackBoost = percentageMonsterAttackBoostWithGem = 0;
         }
 
         gradePetTemp = GetComponent<PetParameter>().gradePet;
@@ -629,8 +631,8 @@ public class PetControllerDemageByPercentage : MonoBehaviour
             }
         }
 
-        // Percentage bonuses are recalculated only when the stored percentage changes, using base
-        // plus level bonus at that moment. With base 10, level bonus 2 and 20 %, the bonus is 2.4.
+        // Percentage bonuses are recalculated when the stored percentage or the level changes, using
+        // base plus level bonus. With base 10, level bonus 2 and 20 %, the bonus is 2.4.
         percentageMonsterAttackBoostTemp = PlayerPrefs.GetFloat("PercentageMonsterAttackBoost");
         if (percentageMonsterAttackBoostTemp != percentageMonsterAttackBoost)
         {
@@ -663,11 +665,20 @@ public class PetControllerDemageByPercentage : MonoBehaviour
             // A flat 50 % of base plus level bonus, taken once when the buff is first seen.
             bonusBuffAttackBoost = (AtkPower + levelPetBonusAttack) * 50 / 100;
         }
+        else if (attackBoost <= 0)
+        {
+            buffAttackBoost = false;
+            bonusBuffAttackBoost = 0;
+        }
         // Recalculated every frame while the totem buff is active.
         if (GetComponent<PetParameter>().buffBoostAttack ==true)
         {
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
             bonusBuffAttackBoostTotem = (AtkPower + levelPetBonusAttack) * GetComponent<PetParameter>().percentageBuffBoostAttack / 100;
+        }
+        else
+        {
+            bonusBuffAttackBoostTotem = 0;
         }
 
         AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
@@ -684,6 +695,10 @@ public class PetControllerDemageByPercentage : MonoBehaviour
         if (GetComponent<PetParameter>().buffAttackSpeedUp == true)
         {
             attackSpeed = attackSpeedUpTemp - attackSpeedUpTemp * GetComponent<PetParameter>().percentageBuffAttackSpeed /100;
+        }
+        else
+        {
+            attackSpeed = attackSpeedUpTemp;
         }
     }
 }

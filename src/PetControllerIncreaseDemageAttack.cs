@@ -638,6 +638,8 @@ public class PetControllerIncreaseDemageAttack : MonoBehaviour {
             levelCurrently = level;
             // Level 1 adds nothing. Level 5 with lvUpAtkPower 10 adds 40.
             levelPetBonusAttack = (levelCurrently - 1) * lvUpAtkPower;
+            // The grade and boost bonuses below are taken again with the new level bonus.
+            gradePet = percentageMonsterAttackBoost = percentageMonsterAttackBoostWithGem = 0;
         }
         gradePetTemp = GetComponent<PetParameter>().gradePet;
         if (gradePetTemp != gradePet)
@@ -646,9 +648,8 @@ public class PetControllerIncreaseDemageAttack : MonoBehaviour {
             // the previous total, not the base.
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
             gradePet = gradePetTemp;
-            // This is recomputed only when the grade changes, so it keeps the level bonus of that
-            // moment. Each grade above 1 adds 50%: grade 3 with base 100 and level bonus 40 gives
-            // 140.
+            // This is recomputed when the grade or the level changes. Each grade above 1 adds 50%:
+            // grade 3 with base 100 and level bonus 40 gives 140.
             gradePetBonusAttack = (levelPetBonusAttack + AtkPower) * ((gradePet - 1) * 50) / 100;
         }
         // bonustryAgain is read once in Start. The saved flag is reset to 0 on the first pass, so
@@ -666,7 +667,8 @@ public class PetControllerIncreaseDemageAttack : MonoBehaviour {
             }
         }
         percentageMonsterAttackBoostTemp = PlayerPrefs.GetFloat("PercentageMonsterAttackBoost");
-        // This is recomputed only when the saved percentage differs from the last one seen.
+        // This is recomputed when the saved percentage differs from the last one seen or the
+        // level changes.
         if (percentageMonsterAttackBoostTemp != percentageMonsterAttackBoost)
         {
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
@@ -694,9 +696,14 @@ public class PetControllerIncreaseDemageAttack : MonoBehaviour {
         {
             buffAttackBoost = true;
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
-            // This is set once per instance while the buff value is above zero. Later changes to
-            // the buff value are not picked up.
+            // This is set once while the buff value is above zero, and cleared when it drops to
+            // zero.
             bonusBuffAttackBoost = (AtkPower + levelPetBonusAttack) * 50 / 100;
+        }
+        else if (attackBoost <= 0)
+        {
+            buffAttackBoost = false;
+            bonusBuffAttackBoost = 0;
         }
         if (GetComponent<PetParameter>().buffBoostAttack)
         {
@@ -704,6 +711,10 @@ public class PetControllerIncreaseDemageAttack : MonoBehaviour {
             // Unlike the other bonuses, the totem bonus is recomputed every frame while the buff
             // is on.
             bonusBuffAttackBoostTotem = (AtkPower + levelPetBonusAttack) * GetComponent<PetParameter>().percentageBuffBoostAttack / 100;
+        }
+        else
+        {
+            bonusBuffAttackBoostTotem = 0;
         }
         // The field still holds last frame's summed total, so the saved base is reloaded before
         // summing. Without this the bonuses would stack on themselves every frame.
@@ -717,6 +728,10 @@ public class PetControllerIncreaseDemageAttack : MonoBehaviour {
         {
             // Example: a base of 2 s with a 25% buff gives 1.5 s between normal shots.
             attackSpeed = attackSpeedUpTemp - ((attackSpeedUpTemp * GetComponent<PetParameter>().percentageBuffAttackSpeed) / 100);
+        }
+        else
+        {
+            attackSpeed = attackSpeedUpTemp;
         }
     }
 }

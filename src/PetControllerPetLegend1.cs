@@ -727,9 +727,9 @@ public class PetControllerPetLegend1 : MonoBehaviour
         }
     }
     /// <summary>
-    /// Each bonus below is cached and recomputed only when its source value changes or its flag
-    /// first turns on. Every bonus is a share of the stored base plus the level bonus, never of the
-    /// already boosted AtkPower.
+    /// Each bonus below is cached and recomputed only when its source value or the level changes,
+    /// or its flag turns on. Every bonus is a share of the stored base plus the level bonus, never
+    /// of the already boosted AtkPower.
     /// </summary>
     void BonusAttackPet()
     {
@@ -737,6 +737,8 @@ public class PetControllerPetLegend1 : MonoBehaviour
         {
             levelCurrently = level;
             levelPetBonusAttack = (levelCurrently - 1) * lvUpAtkPower;
+            // The grade and boost bonuses below are taken again with the new level bonus.
+            gradePet = percentageMonsterAttackBoost = percentageMonsterAttackBoostWithGem = 0;
         }
 
         gradePetTemp = GetComponent<PetParameter>().gradePet;
@@ -799,13 +801,18 @@ public class PetControllerPetLegend1 : MonoBehaviour
         attackBoost = PlayerPrefs.GetFloat("AttackBoostBuff");
         if (attackBoost > 0 && buffAttackBoost == false)
         {
-            // Latched on the first frame the buff is seen, so the 50% bonus is computed only once.
+            // Latched on the first frame the buff is seen, so the 50% bonus is computed once per buff.
             buffAttackBoost = true;
 
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
 
             bonusBuffAttackBoost = ((AtkPower + levelPetBonusAttack) * 50) / 100; // add 50%
 
+        }
+        else if (attackBoost <= 0)
+        {
+            buffAttackBoost = false;
+            bonusBuffAttackBoost = 0;
         }
 
         // The totem bonus is recomputed every frame while the flag is on, following changes to its
@@ -815,6 +822,10 @@ public class PetControllerPetLegend1 : MonoBehaviour
             AtkPower = PlayerPrefs.GetFloat(keyPetPowerUp);
 
             bonusBuffAttackBoostTotem = (((AtkPower + levelPetBonusAttack) * GetComponent<PetParameter>().percentageBuffBoostAttack)) / 100; // add by totem
+        }
+        else
+        {
+            bonusBuffAttackBoostTotem = 0;
         }
 
 
@@ -834,6 +845,10 @@ public class PetControllerPetLegend1 : MonoBehaviour
             // Lower attackSpeed means a shorter interval between shots. Example: base 2 s with a
             // 25% buff gives 1.5 s. The new value is used the next time attackDelay is reset.
             attackSpeed = attackSpeedUpTemp - ((attackSpeedUpTemp * GetComponent<PetParameter>().percentageBuffAttackSpeed) / 100);
+        }
+        else
+        {
+            attackSpeed = attackSpeedUpTemp;
         }
     }
 }
