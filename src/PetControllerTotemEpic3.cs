@@ -377,13 +377,14 @@ public class PetControllerTotemEpic3 : MonoBehaviour
         {
             levelCurrently = level;
             levelPetBonusPercentage = ((levelCurrently - 1) * lvUpPercentageBuffSpeed);
+            // The grade bonus below is taken again with the new level bonus.
+            gradePet = 0;
 
         }
 
         gradePetTemp = GetComponent<PetParameter>().gradePet;
 
-        // The grade bonus is recomputed only when the grade changes, so it keeps the level bonus
-        // from that moment until the next grade change.
+        // The grade bonus is recomputed when the grade or the level changes.
         if (gradePetTemp != gradePet)
         {
             // Reread so the grade bonus is based on the stored base rather than last frame's

@@ -72,16 +72,20 @@ public class PetBuffTests : Scene
 			Assert.True ((name == "DemageByPercentage" ? 57f : 105f) == (float)pet.AtkPower, name);
 		}
 
-		// The attack totem: base 15 %, level 2 adds 1, grade 3 adds 20 % of 16.
+		// The attack totem: base 15 %, level 2 adds 1, grade 3 adds 20 % of 16; the speed totem: base 2 %, 20 % of 3.
 		EngineHost.Clear ();
 		PlayerPrefs.SetFloat ("Coin", 1000f);
 		PetControllerTotemEpic4 totem = CombatTests.Totem<PetControllerTotemEpic4> ("AttackTotem", Vector3.zero);
+		PetControllerTotemEpic3 speedTotem = CombatTests.Totem<PetControllerTotemEpic3> ("SpeedTotem", Vector3.right);
 		PlayerPrefs.SetFloat ("AttackTotem Grade", 3f);
-		totem.lvUpPercentageBuffAttack = 1f;
+		PlayerPrefs.SetFloat ("SpeedTotem Grade", 3f);
+		totem.lvUpPercentageBuffAttack = speedTotem.lvUpPercentageBuffSpeed = 1f;
 		Run (0.2f);
 		totem.ButtonLevelUp ();
+		speedTotem.ButtonLevelUp ();
 		Run (0.2f);
 		Assert.Equal (19.2f, totem.percentageBuffAttack, 3);
+		Assert.Equal (3.6f, speedTotem.percentageBuffSpeed, 3);
 
 		// The collection's speed totem icon: base 2 %, level 6 adds 2.5, grade 3 adds 20 % of 4.5.
 		EngineHost.Clear ();
