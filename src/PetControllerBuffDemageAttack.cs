@@ -250,7 +250,7 @@ public class PetControllerBuffDemageAttack : MonoBehaviour
             {
                 attackDelay -= 1 * Time.deltaTime;
             }
-            else if (attackDelay <= 0 && !attackSkill && attack == true)
+            else if (attackDelay <= 0 && !attackSkill && attack == true && target != null)
             {
                 StartCoroutine(PetAttackDelay());
                 attackDelay = attackSpeed;
@@ -267,7 +267,7 @@ public class PetControllerBuffDemageAttack : MonoBehaviour
                 attackSkill = true;
                 // With no attack allowed, the skill stays armed with its timer at or below 0 until
                 // attacking resumes. That also keeps normal shots paused.
-                if (attack == true && attackSkill == true)
+                if (attack == true && attackSkill == true && target != null)
                 {
                     StartCoroutine(PetAttackSkillDelay());
                     attackSkillDelay = attackSkillSpeed;

@@ -174,13 +174,13 @@ public class PetControllerBuffDemageNearby : MonoBehaviour
             PositionTurretToTarget();
         }
         // The normal shot timer pauses while attackSkill is true. It fires only while attack is
-        // true; otherwise the delay stays at or below zero, so a shot starts as soon as an enemy
-        // enters range.
+        // true and a target is held; otherwise the delay stays at or below zero, so a shot starts
+        // as soon as an enemy enters range.
         if (attackDelay > 0 && attackSkill==false)
         {
             attackDelay -= 1 * Time.deltaTime;
         }
-        else if (attackDelay <= 0 && attackSkill == false && attack == true)
+        else if (attackDelay <= 0 && attackSkill == false && attack == true && target != null)
         {
             StartCoroutine(PetAttackDelay());
             attackDelay = attackSpeed;
@@ -195,7 +195,7 @@ public class PetControllerBuffDemageNearby : MonoBehaviour
         else if (attackSkillDelay <= 0)
         {
             attackSkill = true;
-            if(attack == true && attackSkill == true)
+            if(attack == true && attackSkill == true && target != null)
             {
                 StartCoroutine(PetAttackSkillDelay());
                 attackSkillDelay = attackSkillSpeed;

@@ -250,7 +250,7 @@ public class PetControllerBuffDemageNearbyEpic1 : MonoBehaviour
                 //attackDelay countun
                 attackDelay -= 1 * Time.deltaTime;
             }
-            else if (attackDelay <= 0 && attackSkill == false && attack == true)
+            else if (attackDelay <= 0 && attackSkill == false && attack == true && target != null)
             {
                 StartCoroutine(PetAttackDelay());
                 // The timer restarts when the coroutine starts, so the next shot counts from the
@@ -270,7 +270,7 @@ public class PetControllerBuffDemageNearbyEpic1 : MonoBehaviour
                 attackSkill = true;
                 // At zero the skill waits until attack is true. It also restarts the normal timer
                 // so a shot does not fire right after the skill.
-                if (attack == true && attackSkill == true)
+                if (attack == true && attackSkill == true && target != null)
                 {
                     StartCoroutine(PetAttackSkillDelay());
                     attackSkillDelay = attackSkillSpeed;

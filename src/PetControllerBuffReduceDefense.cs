@@ -275,7 +275,7 @@ public class PetControllerBuffReduceDefense : MonoBehaviour
                 attackDelay -= 1f * Time.deltaTime;
             }
 
-            else if (attackDelay <= 0 && !attackSkill && attack)
+            else if (attackDelay <= 0 && !attackSkill && attack && target != null)
             {
                 StartCoroutine(PetAttackDelay());
                 attackDelay = attackSpeed;
@@ -292,7 +292,7 @@ public class PetControllerBuffReduceDefense : MonoBehaviour
                 // attackSkill stays true until the skill actually fires. If the pet is not
                 // attacking, the skill waits here and normal shots stay paused.
                 attackSkill = true;
-                if (attack && attackSkill)
+                if (attack && attackSkill && target != null)
                 {
                     StartCoroutine(PetAttackSkillDelay());
                     attackSkillDelay = attackSkillSpeed;

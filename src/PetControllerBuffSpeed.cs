@@ -219,7 +219,7 @@ public class PetControllerBuffSpeed : MonoBehaviour {
 			{
 				attackDelay -= 1 * Time.deltaTime;
 			}
-			else if (attackDelay <= 0 && attackSkill == false && attack == true)
+			else if (attackDelay <= 0 && attackSkill == false && attack == true && target != null)
 			{
 				StartCoroutine(PetAttackDelay());
 				attackDelay = attackSpeed;
@@ -232,10 +232,10 @@ public class PetControllerBuffSpeed : MonoBehaviour {
 			else if (attackSkillDelay <= 0)
 			{
 				attackSkill = true;
-				if (attack == true && attackSkill == true)
+				if (attack == true && attackSkill == true && target != null)
 				{
-					// Fires only while attacking. Otherwise attackSkill stays true and the normal
-					// timer stays paused until attack is set again.
+					// Fires only while attacking a target. Otherwise attackSkill stays true and the
+					// normal timer stays paused until both are there again.
 					StartCoroutine(PetAttackSkillDelay());
 					attackSkillDelay = attackSkillSpeed;
 					// Restarting the normal timer keeps a normal shot from following the skill

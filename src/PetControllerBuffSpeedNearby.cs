@@ -210,12 +210,12 @@ public class PetControllerBuffSpeedNearby : MonoBehaviour
         if (battle > 0)
         {
             // The normal shot timer pauses while a skill is due. Once it reaches zero it waits for
-            // attack to be true, so the shot fires as soon as attack becomes true.
+            // attack and a target, so the shot fires as soon as both are there.
             if (attackDelay > 0f && !attackSkill)
             {
                 attackDelay -= 1 * Time.deltaTime;
             }
-            else if (attackDelay <= 0f && !attackSkill && attack)
+            else if (attackDelay <= 0f && !attackSkill && attack && target != null)
             {
                 StartCoroutine(PetAttackDelay());
                 attackDelay = attackSpeed;
@@ -232,7 +232,7 @@ public class PetControllerBuffSpeedNearby : MonoBehaviour
             else if (attackSkillDelay <= 0f)
             {
                 attackSkill = true;
-                if (attack && attackSkill)
+                if (attack && attackSkill && target != null)
                 {
                     StartCoroutine(PetAttackSkillDelay());
                     attackSkillDelay = attackSkillSpeed;

@@ -236,7 +236,7 @@ public class PetControllerBuffSpeedNearbyEpic6 : MonoBehaviour
             {
                 attackDelay -= 1 * Time.deltaTime;
             }
-            else if (attackDelay <= 0 && !skill && attack)
+            else if (attackDelay <= 0 && !skill && attack && target != null)
             {
                 // The timer resets here even if PetAttackDelay finds no matching quadrant and
                 // fires nothing, for example when the target is level with the pet.
@@ -252,7 +252,7 @@ public class PetControllerBuffSpeedNearbyEpic6 : MonoBehaviour
             else if (attackSkillDelay <= 0)
             {
                 skill = true;
-                if (attack && skill)
+                if (attack && skill && target != null)
                 {
                     StartCoroutine(PetAttackSkillDelay());
                     attackSkillDelay = attackSkillSpeed;

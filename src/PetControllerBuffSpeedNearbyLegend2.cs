@@ -226,7 +226,7 @@ public class PetControllerBuffSpeedNearbyLegend2 : MonoBehaviour
             {
                 attackDelay -= 1 * Time.deltaTime;
             }
-            else if (attackDelay <= 0 && skill == false && attack == true)
+            else if (attackDelay <= 0 && skill == false && attack == true && target != null)
             {
                 StartCoroutine(PetAttackDelay());
                 attackDelay = attackSpeed;
@@ -243,7 +243,7 @@ public class PetControllerBuffSpeedNearbyLegend2 : MonoBehaviour
                 // that holds the normal attack back until the skill fires.
                 skill = true;
 
-                if (attack == true && skill == true)
+                if (attack == true && skill == true && target != null)
                 {
                     StartCoroutine(PetAttackSkillDelay());
                     attackSkillDelay = attackSkillSpeed;

@@ -239,13 +239,13 @@ public class PetControllerDemageByPercentage : MonoBehaviour
         battle = PlayerPrefs.GetInt("Battle");
         if (battle > 0)
         {
-            // The countdown pauses while skill is set. With attack false it stays at or below
-            // zero, so a shot fires on the first frame attack becomes true.
+            // The countdown pauses while skill is set. With attack false or no target it stays at
+            // or below zero, so a shot fires on the first frame both are there.
             if (attackDelay > 0f && skill == false)
             {
                 attackDelay -= 1 * Time.deltaTime;
             }
-            else if (attackDelay <= 0f && skill == false && attack == true)
+            else if (attackDelay <= 0f && skill == false && attack == true && target != null)
             {
                 StartCoroutine(PetAttackDelay());
                 attackDelay = attackSpeed;

@@ -197,9 +197,9 @@ public class PetControllerIncreaseDemageAttack : MonoBehaviour {
             }
             else if (attackDelay <= 0 && attackSkill == false)
             {
-                // If the timer runs out while attack is off, it stays at or below zero and fires
-                // as soon as attack turns on.
-                if (attack == true)
+                // If the timer runs out while attack is off or no target is held, it stays at or
+                // below zero and fires as soon as both are there.
+                if (attack == true && target != null)
                 {
                     StartCoroutine(PetAttackDelay());
                     attackDelay = attackSpeed;
@@ -212,9 +212,10 @@ public class PetControllerIncreaseDemageAttack : MonoBehaviour {
                             }
             else if (attackSkillDelay <= 0)
             {
-                // attackSkill stays true until the skill fires, and firing needs attack on.
+                // attackSkill stays true until the skill fires, and firing needs attack on and a
+                // target.
                 attackSkill = true;
-                if (attack == true && attackSkill == true)
+                if (attack == true && attackSkill == true && target != null)
                 {
                     StartCoroutine(PetAttackSkillDelay());
                     attackSkillDelay = attackSkillSpeed;

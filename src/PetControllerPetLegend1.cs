@@ -236,7 +236,7 @@ public class PetControllerPetLegend1 : MonoBehaviour
             {
                 attackDelay -= 1 * Time.deltaTime;
             }
-            else if (attackDelay <= 0 && attackSkill == false && attack == true)
+            else if (attackDelay <= 0 && attackSkill == false && attack == true && target != null)
             {
                 StartCoroutine(PetAttackDelay());
                 attackDelay = attackSpeed;
@@ -250,7 +250,7 @@ public class PetControllerPetLegend1 : MonoBehaviour
             else if (attackSkillDelay <= 0)
             {
                 attackSkill = true;
-                if (attack == true && attackSkill == true)
+                if (attack == true && attackSkill == true && target != null)
                 {
                     StartCoroutine(PetAttackSkillDelay());
                     attackSkillDelay = attackSkillSpeed;

@@ -190,12 +190,12 @@ public class PetTurretController : MonoBehaviour
 			attackSkillDelay -= 1 * Time.deltaTime;
 			// The normal shot wins when both timers are due. The skill then fires on a later
 			// frame, because its delay stays at or below zero.
-			if (attackDelay <= 0)
+			if (attackDelay <= 0 && target != null)
 			{
 				StartCoroutine(PetAttackDelay());
 				attackDelay = attackSpeed;
 			}
-			else if (attackSkillDelay <= 0)
+			else if (attackSkillDelay <= 0 && target != null)
 			{
 				StartCoroutine(PetAttackSkillDelay());
 				attackSkillDelay = attackSkillSpeed;
