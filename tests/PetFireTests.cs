@@ -8,23 +8,9 @@ public class PetFireTests : Scene
 	[Fact]
 	public void PetHoldsFireWithNoLivingTarget ()
 	{
-		Func<MonoBehaviour>[] pets = {
-			() => CombatTests.Pet<PetControllerBuffDemageAttack> ("BuffDemageAttack"),
-			() => CombatTests.Pet<PetControllerBuffDemageNearby> ("BuffDemageNearby"),
-			() => CombatTests.Pet<PetControllerBuffDemageNearbyEpic1> ("BuffDemageNearbyEpic1"),
-			() => CombatTests.Pet<PetControllerBuffReduceDefense> ("BuffReduceDefense"),
-			() => CombatTests.Pet<PetControllerBuffSpeed> ("BuffSpeed"),
-			() => CombatTests.Pet<PetControllerBuffSpeedNearby> ("BuffSpeedNearby"),
-			() => CombatTests.Pet<PetControllerBuffSpeedNearbyEpic6> ("BuffSpeedNearbyEpic6"),
-			() => CombatTests.Pet<PetControllerBuffSpeedNearbyLegend2> ("BuffSpeedNearbyLegend2"),
-			() => CombatTests.Pet<PetControllerDemageByPercentage> ("DemageByPercentage"),
-			() => CombatTests.Pet<PetControllerIncreaseDemageAttack> ("IncreaseDemageAttack"),
-			() => CombatTests.Pet<PetControllerPetLegend1> ("PetLegend1"),
-			() => CombatTests.Pet<PetTurretController> ("Turret"),
-		};
 		TextWriter console = Console.Error;
 		try {
-			foreach (Func<MonoBehaviour> make in pets) {
+			foreach (Func<MonoBehaviour> make in PetTargetTests.ShootingPets) {
 				EngineHost.Clear ();
 				StringWriter errors = new StringWriter ();
 				Console.SetError (errors);

@@ -4,6 +4,22 @@ using Xunit;
 
 public class PetTargetTests : Scene
 {
+	/// <summary>The twelve pets that aim at enemies and shoot.</summary>
+	internal static readonly Func<MonoBehaviour>[] ShootingPets = {
+		() => CombatTests.Pet<PetControllerBuffDemageAttack> ("BuffDemageAttack"),
+		() => CombatTests.Pet<PetControllerBuffDemageNearby> ("BuffDemageNearby"),
+		() => CombatTests.Pet<PetControllerBuffDemageNearbyEpic1> ("BuffDemageNearbyEpic1"),
+		() => CombatTests.Pet<PetControllerBuffReduceDefense> ("BuffReduceDefense"),
+		() => CombatTests.Pet<PetControllerBuffSpeed> ("BuffSpeed"),
+		() => CombatTests.Pet<PetControllerBuffSpeedNearby> ("BuffSpeedNearby"),
+		() => CombatTests.Pet<PetControllerBuffSpeedNearbyEpic6> ("BuffSpeedNearbyEpic6"),
+		() => CombatTests.Pet<PetControllerBuffSpeedNearbyLegend2> ("BuffSpeedNearbyLegend2"),
+		() => CombatTests.Pet<PetControllerDemageByPercentage> ("DemageByPercentage"),
+		() => CombatTests.Pet<PetControllerIncreaseDemageAttack> ("IncreaseDemageAttack"),
+		() => CombatTests.Pet<PetControllerPetLegend1> ("PetLegend1"),
+		() => CombatTests.Pet<PetTurretController> ("Turret"),
+	};
+
 	static GameObject Target (MonoBehaviour pet)
 	{
 		return (GameObject)pet.GetType ().GetField ("target", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue (pet);
@@ -12,21 +28,7 @@ public class PetTargetTests : Scene
 	[Fact]
 	public void PetTargets_WeakestLivingEnemy ()
 	{
-		Func<MonoBehaviour>[] pets = {
-			() => CombatTests.Pet<PetControllerBuffDemageAttack> ("BuffDemageAttack"),
-			() => CombatTests.Pet<PetControllerBuffDemageNearby> ("BuffDemageNearby"),
-			() => CombatTests.Pet<PetControllerBuffDemageNearbyEpic1> ("BuffDemageNearbyEpic1"),
-			() => CombatTests.Pet<PetControllerBuffReduceDefense> ("BuffReduceDefense"),
-			() => CombatTests.Pet<PetControllerBuffSpeed> ("BuffSpeed"),
-			() => CombatTests.Pet<PetControllerBuffSpeedNearby> ("BuffSpeedNearby"),
-			() => CombatTests.Pet<PetControllerBuffSpeedNearbyEpic6> ("BuffSpeedNearbyEpic6"),
-			() => CombatTests.Pet<PetControllerBuffSpeedNearbyLegend2> ("BuffSpeedNearbyLegend2"),
-			() => CombatTests.Pet<PetControllerDemageByPercentage> ("DemageByPercentage"),
-			() => CombatTests.Pet<PetControllerIncreaseDemageAttack> ("IncreaseDemageAttack"),
-			() => CombatTests.Pet<PetControllerPetLegend1> ("PetLegend1"),
-			() => CombatTests.Pet<PetTurretController> ("Turret"),
-		};
-		foreach (Func<MonoBehaviour> make in pets) {
+		foreach (Func<MonoBehaviour> make in ShootingPets) {
 			EngineHost.Clear ();
 			MonoBehaviour pet = make ();
 			string name = pet.name;
